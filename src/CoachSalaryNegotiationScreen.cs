@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using I2.Loc;
+using TMPro;
+
+/// <summary>A coach's salary negotiation.</summary>
+public class CoachSalaryNegotiationScreen : ScreenBaseComponent
+{
+	public TextMeshProUGUI m_Details;
+
+	private Coach m_Coach;
+	private bool m_IsEmployee;
+	private bool m_IsFromDilemma;
+
+	public void SetCoach(Coach coach, bool isEmployee, bool isFromDilemma)
+	{
+		m_Coach = coach;
+		m_IsEmployee = isEmployee;
+		m_IsFromDilemma = isFromDilemma;
+		ShowLines(coach.Name, Format("CoachSalaryFormat", LocUtils.GetCostString(coach.Salary)));
+	}
+
+	private void ShowLines(params string[] lines)
+	{
+		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+	}
+
+	private static string Format(string term, params object[] values)
+	{
+		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+	}
+}

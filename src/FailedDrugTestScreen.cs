@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using I2.Loc;
+using TMPro;
+
+/// <summary>A fighter who failed a drug test after a fight.</summary>
+public class FailedDrugTestScreen : ScreenBaseComponent
+{
+	public TextMeshProUGUI m_Details;
+
+	private PlayerFighterInfo m_Fighter;
+	private BoutAgreement m_Agreement;
+	private bool m_PlayerWon;
+
+	public void SetFighter(PlayerFighterInfo failedFighter, BoutAgreement boutAgreement, bool playerWon)
+	{
+		m_Fighter = failedFighter;
+		m_Agreement = boutAgreement;
+		m_PlayerWon = playerWon;
+		ShowLines(failedFighter.NameFull, Format("FailedDrugTestFormat", failedFighter.FailedDrugTests));
+	}
+
+	private void ShowLines(params string[] lines)
+	{
+		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+	}
+
+	private static string Format(string term, params object[] values)
+	{
+		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+	}
+}

@@ -1,0 +1,5 @@
+public class FightRecord
+{
+	public int Wins { get; set; }
+	public int Losses { get; set; }
+}

@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using I2.Loc;
+using TMPro;
+
+/// <summary>A fighter's details: name, age, level, league, record and happiness.</summary>
+public class FighterDetailsScreen : ScreenBaseComponent
+{
+	public TextMeshProUGUI m_Details;
+
+	private PlayerFighterInfo m_Fighter;
+	private EScreen m_ReturnScreen;
+	private bool m_IsProspect;
+
+	public void SetupData(PlayerFighterInfo fighter, EScreen returnScreen, bool isProspect)
+	{
+		m_Fighter = fighter;
+		m_ReturnScreen = returnScreen;
+		m_IsProspect = isProspect;
+		ShowLines(fighter.NameFull, Format("FighterAgeFormat", fighter.Fighter.Age), Format("FighterLevelFormat", fighter.Fighter.Level), BalanceDatabase.GetLeagueNameTranslated(fighter.CurrentLeague), Format("FighterRecordFormat", fighter.History.TotalWins, fighter.History.TotalLosses), Format("FighterHappinessFormat", fighter.HappinessForUI));
+	}
+
+	private void ShowLines(params string[] lines)
+	{
+		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+	}
+
+	private static string Format(string term, params object[] values)
+	{
+		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+	}
+}

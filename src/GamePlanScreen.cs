@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using I2.Loc;
+using TMPro;
+
+/// <summary>The game plan for a fight: the player's fighter and the opponent.</summary>
+public class GamePlanScreen : ScreenBaseComponent
+{
+	public TextMeshProUGUI m_Details;
+
+	private PlayerFighterInfo m_PlayerFighter;
+	private Fighter m_Opponent;
+	private BoutAgreement m_Agreement;
+
+	public void SetupFighters(PlayerFighterInfo playerFighter, Fighter opponent, BoutAgreement agreement)
+	{
+		m_PlayerFighter = playerFighter;
+		m_Opponent = opponent;
+		m_Agreement = agreement;
+		ShowLines(playerFighter.NameFull, opponent.Forename + " " + opponent.Surname);
+	}
+
+	private void ShowLines(params string[] lines)
+	{
+		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+	}
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using I2.Loc;
+using TMPro;
+
+/// <summary>The leagues that would offer a fighter a contract.</summary>
+public class LeagueContractOffersScreen : ScreenBaseComponent
+{
+	public TextMeshProUGUI m_Details;
+
+	private PlayerFighterInfo m_Fighter;
+	private Dictionary<int, ContractOffer> m_ExistingOffers;
+
+	public void SetFighter(PlayerFighterInfo info, Dictionary<int, ContractOffer> existingOffers)
+	{
+		m_Fighter = info;
+		m_ExistingOffers = existingOffers;
+		List<string> lines = new List<string>() { info.NameFull };
+		foreach (KeyValuePair<int, FightLeague> league in BalanceDatabase.FightLeagues.Leagues)
+		{
+			if (league.Value.WouldOfferThisFighterAContract(info, league.Key))
+			{
+				lines.Add(BalanceDatabase.GetLeagueNameTranslated(league.Key));
+			}
+		}
+		ShowLines(lines.ToArray());
+	}
+
+	private void ShowLines(params string[] lines)
+	{
+		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+	}
+}
