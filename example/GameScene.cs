@@ -76,6 +76,7 @@ public class GameScene
 		InjuryScreen injury = (InjuryScreen)Flow.FindScreenBaseForScreen(EScreen.INJURY);
 		injury.m_TreatmentOptions.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
 		injury.m_TreatmentOptionsTwoOnly.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
+		UpdateNotesModal.Instance.m_UpdateText.text = I2.Loc.LocUtils.GetTranslationWithDefault("UpdateNotesText");
 		PlayerLoop.Begin();
 		PlayerLoop.RunFrames(1);
 	}
@@ -88,7 +89,7 @@ public class GameScene
 	}
 
 	/// <summary>As the editor would: every empty UI field gets a child object holding that component.</summary>
-	private static void Fill(object owner, GameObject parent = null)
+	private static void Fill(object owner, GameObject parent = null, string prefix = "")
 	{
 		parent = parent ?? ((Component)owner).gameObject;
 		List<FieldInfo> fields = owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance).Where(f => !f.IsNotSerialized && f.Name != "m_PlayerStartObject").ToList();
@@ -100,16 +101,16 @@ public class GameScene
 				Array array = (Array)field.GetValue(owner);
 				for (int i = 0; i < array.Length; ++i)
 				{
-					array.SetValue(array.GetValue(i) ?? Make(owner, type, field.Name, i, parent, fields), i);
+					array.SetValue(array.GetValue(i) ?? Make(owner, type, prefix + field.Name, i, parent, fields), i);
 				}
 			}
 			else if (field.GetValue(owner) == null && !field.FieldType.IsArray)
 			{
-				field.SetValue(owner, Make(owner, type, field.Name, -1, parent, fields));
+				field.SetValue(owner, Make(owner, type, prefix + field.Name, -1, parent, fields));
 			}
 			else if (type.IsClass && type.IsSerializable && type.Assembly == typeof(ScreenFlowManager).Assembly && field.GetValue(owner) != null)
 			{
-				Fill(field.GetValue(owner), parent);
+				Fill(field.GetValue(owner), parent, field.Name + ".");
 			}
 		}
 	}
@@ -117,6 +118,7 @@ public class GameScene
 	private static object Make(object owner, Type type, string name, int index, GameObject parent, List<FieldInfo> fields)
 	{
 		string childName = index < 0 ? name : name + "[" + index + "]";
+		string fieldName = name.Substring(name.LastIndexOf('.') + 1);
 		if (type.IsSerializable && type.IsClass && type.Assembly == typeof(ScreenFlowManager).Assembly && !typeof(Component).IsAssignableFrom(type))
 		{
 			object value = Activator.CreateInstance(type);
@@ -124,7 +126,7 @@ public class GameScene
 			{
 				((IAPButton)value).m_PackIndex = index;
 			}
-			Fill(value, parent);
+			Fill(value, parent, childName + ".");
 			return value;
 		}
 		bool widget = typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly == typeof(ScreenFlowManager).Assembly && !typeof(ScreenBaseComponent).IsAssignableFrom(type);
@@ -133,11 +135,11 @@ public class GameScene
 			return null;
 		}
 		GameObject go = new GameObject(childName);
-		go.transform.SetParent(LabelParent(owner, name, index, fields) ?? parent.transform);
+		go.transform.SetParent(LabelParent(owner, fieldName, index, fields) ?? parent.transform);
 		Type[] prefab;
 		if (type == typeof(GameObject))
 		{
-			if (PREFABS.TryGetValue(name, out prefab))
+			if (PREFABS.TryGetValue(fieldName, out prefab))
 			{
 				go.SetActive(false);
 				foreach (Type part in prefab)
@@ -156,7 +158,7 @@ public class GameScene
 		return comp;
 	}
 
-	/// <summary>A text whose name, less "Text", begins a button's name is that button's label.</summary>
+	/// <summary>A text named as a button plus "Text" is its label; so is one whose name, less "Text", is cut short inside a button's name's last word.</summary>
 	private static Transform LabelParent(object owner, string name, int index, List<FieldInfo> fields)
 	{
 		if (!name.EndsWith("Text"))
@@ -164,7 +166,7 @@ public class GameScene
 			return null;
 		}
 		string stem = name.Substring(0, name.Length - 4);
-		FieldInfo button = fields.FirstOrDefault(f => f.Name.StartsWith(stem) && (f.FieldType == typeof(Button) || f.FieldType == typeof(Button[])));
+		FieldInfo button = fields.FirstOrDefault(f => (f.Name == stem || (f.Name.StartsWith(stem) && char.IsLower(f.Name[stem.Length]))) && (f.FieldType == typeof(Button) || f.FieldType == typeof(Button[])));
 		object value = button != null ? button.GetValue(owner) : null;
 		Button found = value is Button[] ? ((Button[])value)[Math.Max(index, 0)] : value as Button;
 		return found != null ? found.transform : null;
@@ -258,7 +260,14 @@ public class GameScene
 	{
 		int dot = target.LastIndexOf('.');
 		Type type = typeof(ScreenFlowManager).Assembly.GetType(target.Substring(0, dot)) ?? typeof(PlayerLoop).Assembly.GetType(target.Substring(0, dot));
-		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance).First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().Length == words.Length && m.GetParameters().All(p => p.ParameterType.IsEnum || p.ParameterType.IsPrimitive || p.ParameterType == typeof(string)));
+		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance).First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().All(p => p.ParameterType.IsEnum || p.ParameterType.IsPrimitive || p.ParameterType == typeof(string))
+			&& (m.GetParameters().Length == words.Length || (m.GetParameters().Length > 0 && m.GetParameters().Length < words.Length && m.GetParameters().Last().ParameterType == typeof(string))));
+		int count = method.GetParameters().Length;
+		if (count < words.Length)
+		{
+			// The last string takes the rest of the line.
+			words = words.Take(count - 1).Concat(new[] { string.Join(" ", words.Skip(count - 1).ToArray()) }).ToArray();
+		}
 		object[] args = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum ? Enum.Parse(p.ParameterType, words[i]) : Convert.ChangeType(words[i], p.ParameterType, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 		return method.Invoke(method.IsStatic ? null : Object.FindObjectOfType(type), args);
 	}
