@@ -48,7 +48,7 @@ public class GameScene
 
 	public ScreenFlowManager Flow { get; private set; }
 
-	/// <summary>Drops any earlier scene, builds this one with saves in the data folder (null: the one the
+	/// <summary>Drops any earlier scene, builds this one (wiring the few events the editor would) with saves in the data folder (null: the one the
 	/// environment names), wakes it and runs its first frame.</summary>
 	public GameScene(string dataFolder, EScreen startScreen = EScreen.NONE, bool newGameEveryRun = false)
 	{
@@ -76,6 +76,7 @@ public class GameScene
 		InjuryScreen injury = (InjuryScreen)Flow.FindScreenBaseForScreen(EScreen.INJURY);
 		injury.m_TreatmentOptions.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
 		injury.m_TreatmentOptionsTwoOnly.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
+		SponsorMessageOverlay.Instance.m_Button.onClick.AddListener(SponsorMessageOverlay.Instance.ShowAdAndHide);
 		UpdateNotesModal.Instance.m_UpdateText.text = I2.Loc.LocUtils.GetTranslationWithDefault("UpdateNotesText");
 		PlayerLoop.Begin();
 		PlayerLoop.RunFrames(1);

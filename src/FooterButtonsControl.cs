@@ -23,7 +23,6 @@ public class FooterButtonsControl : Singleton<FooterButtonsControl>
 		if (button != null)
 		{
 			button.gameObject.SetActive(true);
-			button.interactable = true;
 			button.onClick.RemoveAllListeners();
 			button.onClick.AddListener(action);
 		}

@@ -20,7 +20,7 @@ public class ScreenBaseComponent : MonoBehaviour
 
 	private Tween m_HideTween;
 	private List<Button> m_TutorialDisabledButtons = new List<Button>();
-	private List<Button> m_PausedButtons = new List<Button>();
+	private static List<Button> s_PausedButtons = new List<Button>();
 
 	public EScreen ScreenType { get { return m_ScreenType; } }
 	public string HelpTextTag { get { return m_HelpTextTag ?? m_ScreenType.ToString(); } }
@@ -111,15 +111,15 @@ public class ScreenBaseComponent : MonoBehaviour
 			if (button.interactable)
 			{
 				button.interactable = false;
-				m_PausedButtons.Add(button);
+				s_PausedButtons.Add(button);
 			}
 		}
 	}
 
 	public void UnPauseForModalScreen()
 	{
-		m_PausedButtons.ForEach(button => button.interactable = true);
-		m_PausedButtons.Clear();
+		s_PausedButtons.ForEach(button => button.interactable = true);
+		s_PausedButtons.Clear();
 	}
 
 	protected void DisableOnScreenButtons()

@@ -31,7 +31,7 @@ public abstract class SceneTest : IDisposable
 		return (T)Flow.FindScreenBaseForScreen(type);
 	}
 
-	/// <summary>A new career through the start screen, with the tutorial finished when asked.</summary>
+	/// <summary>A new career through the start screen; with the tutorial finished when asked, and then no nudges due.</summary>
 	protected void NewCareer(bool finishTutorial = true)
 	{
 		StartScene();
@@ -39,6 +39,11 @@ public abstract class SceneTest : IDisposable
 		while (finishTutorial && TutorialManager.Stage != TutorialStage.FINISHED)
 		{
 			TutorialManager.Advance();
+		}
+		if (finishTutorial)
+		{
+			PlayerData.SetLastUpdateNotesSeenToCurrent();
+			PlayerData.SetCantNudge();
 		}
 		m_Scene.Settle();
 	}
