@@ -74,6 +74,10 @@ public class GameScene
 			}
 		}
 		InjuryScreen injury = (InjuryScreen)Flow.FindScreenBaseForScreen(EScreen.INJURY);
+		TripleButtonOptionsContainer twoOnly = injury.m_TreatmentOptionsTwoOnly;
+		Object.Destroy(twoOnly.m_Options[2].gameObject);
+		twoOnly.m_Options = twoOnly.m_Options.Take(2).ToArray();
+		twoOnly.m_OptionsText = twoOnly.m_OptionsText.Take(2).ToArray();
 		injury.m_TreatmentOptions.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
 		injury.m_TreatmentOptionsTwoOnly.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
 		SponsorMessageOverlay.Instance.m_Button.onClick.AddListener(SponsorMessageOverlay.Instance.ShowAdAndHide);
