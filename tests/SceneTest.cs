@@ -44,6 +44,7 @@ public abstract class SceneTest : IDisposable
 		{
 			PlayerData.SetLastUpdateNotesSeenToCurrent();
 			PlayerData.SetCantNudge();
+			PlayerData.Save();
 		}
 		m_Scene.Settle();
 	}
