@@ -80,6 +80,8 @@ public class GameScene
 		twoOnly.m_OptionsText = twoOnly.m_OptionsText.Take(2).ToArray();
 		injury.m_TreatmentOptions.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
 		injury.m_TreatmentOptionsTwoOnly.m_OnSelectionChanged.AddListener(injury.UpdateReducedTime);
+		SharedScrollListManager.Instance.m_Title.gameObject.AddComponent<TextStyleComponent>();
+		SharedScrollListManager.Instance.m_Title.gameObject.AddComponent<PalleteSwapComponent>();
 		SponsorMessageOverlay.Instance.m_Button.onClick.AddListener(SponsorMessageOverlay.Instance.ShowAdAndHide);
 		UpdateNotesModal.Instance.m_UpdateText.text = I2.Loc.LocUtils.GetTranslationWithDefault("UpdateNotesText");
 		PlayerLoop.Begin();
