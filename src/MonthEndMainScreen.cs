@@ -109,10 +109,9 @@ public class MonthEndMainScreen : ScreenBaseComponent
 
 		int flatIn = 0;
 		var inlist = PlayerData.MonthlyIncome;
-		// Only the first income entry is counted; any further entries are left out of the total.
-		if (inlist.Count > 0)
+		for (int i = 0; i < inlist.Count; ++i)
 		{
-			var incomeInfo = inlist[0];
+			var incomeInfo = inlist[i];
 			flatIn += incomeInfo.m_Cost;
 		}
 

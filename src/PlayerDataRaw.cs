@@ -334,8 +334,9 @@ public class PlayerDataRaw{
 			{
 				return true;
 			}
-			// Also check plus the costs next month, to help seed bankruptcy sooner
-			int first_month_backup = BankBalance - MonthlyCosts;
+			// Also check plus the costs next month, to help seed bankruptcy sooner; MonthlyCosts is
+			// the month's net result, negative when the gym loses money
+			int first_month_backup = BankBalance + MonthlyCosts;
 			if (first_month_backup + vacancy_bout_profit_minimum <= minimum_bank_balance)
 			{
 				return true;

@@ -90,6 +90,7 @@ public class UpdateNotesModal : Singleton<UpdateNotesModal> {
         // Closing the dialog marks the current notes as seen and saves, so they are not shown
         // again.
         PlayerData.SetLastUpdateNotesSeenToCurrent();
+        DoChangeWeightClassesCheck();
         PlayerData.Save();
     }
 

@@ -81,6 +81,20 @@ public class CareerTests : SceneTest
 	}
 
 	[Fact]
+	public void TheWarningCountsNextMonthsLosses()
+	{
+		NewCareer();
+		PlayerData.Raw.Month = 11;
+		PlayerData.Raw.BankBalance = -9500;
+		Assert.True(PlayerData.ShouldWarnAboutImpendingGameOver);
+		PlayerData.Raw.BankBalance = -9000;
+		Assert.False(PlayerData.ShouldWarnAboutImpendingGameOver);
+		PlayerData.Raw.Month = 10;
+		PlayerData.Raw.BankBalance = -20000;
+		Assert.False(PlayerData.ShouldWarnAboutImpendingGameOver);
+	}
+
+	[Fact]
 	public void NudgesWaitTheBalanceDatasMonthsAfterOne()
 	{
 		NewCareer();

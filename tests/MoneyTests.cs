@@ -109,9 +109,14 @@ public class MoneyTests : SceneTest
 	public void LosingMoneyBadgeShowsOnlyWhenIncomeIsBelowCosts()
 	{
 		NewCareer();
-		PlayerData.Earn(EIncomeReason.WatchedVideo, 800);
+		PlayerData.Earn(EIncomeReason.WatchedVideo, 100);
+		PlayerData.Earn(EIncomeReason.LikedFacebook, 700);
 		Flow.ShowScreen(EScreen.MONTH_END_MAIN_SCREEN);
 		Assert.False(Screen<MonthEndMainScreen>(EScreen.MONTH_END_MAIN_SCREEN).m_LosingMoneyBadge.activeSelf);
+		PlayerData.Spend(EOutgoingsReason.FighterMedicalSpending, 1);
+		Flow.ShowScreen(EScreen.MAIN);
+		Flow.ShowScreen(EScreen.MONTH_END_MAIN_SCREEN);
+		Assert.True(Screen<MonthEndMainScreen>(EScreen.MONTH_END_MAIN_SCREEN).m_LosingMoneyBadge.activeSelf);
 	}
 
 	[Fact]

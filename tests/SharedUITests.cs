@@ -112,8 +112,16 @@ public class SharedUITests : SceneTest
 		Assert.False(notes.m_NextPageButton.activeSelf);
 		notes.PrevPage();
 		Assert.Contains("Page 2 of 3\n  Weight classes can be changed", m_Scene.Describe());
+		while (TutorialManager.Stage != TutorialStage.FINISHED)
+		{
+			TutorialManager.Advance();
+		}
 		notes.Hide();
 		Assert.False(notes.Visible);
+		Assert.True(PlayerData.SeenWeightClassesChangeQuery);
+		m_Scene.Settle();
+		Click("Yes");
+		Assert.Equal(EScreen.CHANGE_WEIGHTCLASSES, Flow.m_CurrentScreen);
 		StartScene();
 		Assert.False(PlayerData.NeedsToShowUpdateNotes);
 	}
