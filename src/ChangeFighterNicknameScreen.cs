@@ -12,11 +12,6 @@ public class ChangeFighterNicknameScreen : ScreenBaseComponent
 	public void SetFighterData(PlayerFighterInfo fighter)
 	{
 		m_Fighter = fighter;
-		ShowLines(fighter.NameFull, fighter.Nickname);
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, fighter.NameFull, fighter.Nickname);
 	}
 }

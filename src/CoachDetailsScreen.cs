@@ -16,16 +16,6 @@ public class CoachDetailsScreen : ScreenBaseComponent
 		m_Coach = coach;
 		m_ReturnScreen = returnScreen;
 		m_IsEmployee = isEmployee;
-		ShowLines(coach.Name, Format("CoachSalaryFormat", LocUtils.GetCostString(coach.Salary)));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, coach.Name, Format("CoachSalaryFormat", LocUtils.GetCostString(coach.Salary)));
 	}
 }

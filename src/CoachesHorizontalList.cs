@@ -1,6 +1,4 @@
-using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>The main screen's row of the gym's coaches; each button opens that coach's details.</summary>
 public class CoachesHorizontalList : MonoBehaviour
@@ -23,11 +21,8 @@ public class CoachesHorizontalList : MonoBehaviour
 		Hide();
 		foreach (Coach coach in PlayerData.Coaches)
 		{
-			GameObject entry = Object.Instantiate(m_ButtonPrefab, m_ContentHolder.transform);
-			entry.SetActive(true);
-			I2.Loc.LocUtils.SetTranslatedStringOnUI(entry.transform.GetComponentsInChildren<TextMeshProUGUI>()[0], coach.Name, true);
 			Coach shown = coach;
-			entry.GetComponent<Button>().onClick.AddListener(() => ScreenFlowManager.Instance.ShowCoachDetailsScreen(shown, true));
+			FightersHorizontalList.AddEntry(m_ContentHolder, m_ButtonPrefab, coach.Name, () => ScreenFlowManager.Instance.ShowCoachDetailsScreen(shown, true));
 		}
 	}
 }

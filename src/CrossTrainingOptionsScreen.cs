@@ -14,11 +14,6 @@ public class CrossTrainingOptionsScreen : ScreenBaseComponent
 	{
 		m_Selection = selection;
 		m_ReturnScreen = returnScreen;
-		ShowLines(selection.Fighter != null ? selection.Fighter.NameFull : string.Empty, LocUtils.GetTranslationWithDefault("Stat" + selection.Stat));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, selection.Fighter != null ? selection.Fighter.NameFull : string.Empty, LocUtils.GetTranslationWithDefault("Stat" + selection.Stat));
 	}
 }

@@ -12,17 +12,6 @@ public class EventPosterScreen : ScreenBaseComponent
 	public void SetAgreement(BoutAgreement agreement)
 	{
 		m_Agreement = agreement;
-		ShowLines(BoutLines(agreement));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string[] BoutLines(BoutAgreement agreement)
-	{
-		PlayerFighterInfo fighter = PlayerData.GetFighter(agreement.PlayersFighterID);
-		return new string[] { agreement.GetEventName(), PlayerData.DateString(agreement.DateMonth, agreement.DateYear), fighter != null ? fighter.NameFull : string.Empty, agreement.GetOpponentName() };
+		ShowLines(m_Details, TaleOfTheTapeScreen.BoutLines(agreement));
 	}
 }

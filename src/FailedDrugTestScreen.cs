@@ -16,16 +16,6 @@ public class FailedDrugTestScreen : ScreenBaseComponent
 		m_Fighter = failedFighter;
 		m_Agreement = boutAgreement;
 		m_PlayerWon = playerWon;
-		ShowLines(failedFighter.NameFull, Format("FailedDrugTestFormat", failedFighter.FailedDrugTests));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, failedFighter.NameFull, Format("FailedDrugTestFormat", failedFighter.FailedDrugTests));
 	}
 }

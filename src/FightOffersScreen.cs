@@ -19,11 +19,6 @@ public class FightOffersScreen : ScreenBaseComponent
 		{
 			lines.Add(PlayerData.DateString(offer.Month, offer.Year) + " " + LocUtils.GetTranslationWithDefault("Card" + offer.CardPlacement));
 		}
-		ShowLines(lines.ToArray());
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, lines.ToArray());
 	}
 }

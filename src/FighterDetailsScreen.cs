@@ -16,16 +16,6 @@ public class FighterDetailsScreen : ScreenBaseComponent
 		m_Fighter = fighter;
 		m_ReturnScreen = returnScreen;
 		m_IsProspect = isProspect;
-		ShowLines(fighter.NameFull, Format("FighterAgeFormat", fighter.Fighter.Age), Format("FighterLevelFormat", fighter.Fighter.Level), BalanceDatabase.GetLeagueNameTranslated(fighter.CurrentLeague), Format("FighterRecordFormat", fighter.History.TotalWins, fighter.History.TotalLosses), Format("FighterHappinessFormat", fighter.HappinessForUI));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, fighter.NameFull, Format("FighterAgeFormat", fighter.Fighter.Age), Format("FighterLevelFormat", fighter.Fighter.Level), BalanceDatabase.GetLeagueNameTranslated(fighter.CurrentLeague), Format("FighterRecordFormat", fighter.History.TotalWins, fighter.History.TotalLosses), Format("FighterHappinessFormat", fighter.HappinessForUI));
 	}
 }

@@ -12,16 +12,6 @@ public class FighterHistoryScreen : ScreenBaseComponent
 	public void SetFighter(PlayerFighterInfo fighter)
 	{
 		m_Fighter = fighter;
-		ShowLines(fighter.NameFull, Format("FighterRecordFormat", fighter.History.TotalWins, fighter.History.TotalLosses));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, fighter.NameFull, Format("FighterRecordFormat", fighter.History.TotalWins, fighter.History.TotalLosses));
 	}
 }

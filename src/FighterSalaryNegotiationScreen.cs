@@ -14,16 +14,6 @@ public class FighterSalaryNegotiationScreen : ScreenBaseComponent
 	{
 		m_Fighter = fighter;
 		m_IsEmployee = isEmployee;
-		ShowLines(fighter.NameFull, Format("ContractShareFormat", fighter.ContractPercentage, fighter.MaxContractPercentage));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, fighter.NameFull, Format("ContractShareFormat", fighter.ContractPercentage, fighter.MaxContractPercentage));
 	}
 }

@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>The main screen's row of the gym's fighters; each button opens that fighter's details.</summary>
@@ -23,11 +24,17 @@ public class FightersHorizontalList : MonoBehaviour
 		Hide();
 		foreach (PlayerFighterInfo fighter in PlayerData.Fighters)
 		{
-			GameObject entry = Object.Instantiate(m_ButtonPrefab, m_ContentHolder.transform);
-			entry.SetActive(true);
-			I2.Loc.LocUtils.SetTranslatedStringOnUI(entry.transform.GetComponentsInChildren<TextMeshProUGUI>()[0], fighter.NameFull, true);
 			PlayerFighterInfo shown = fighter;
-			entry.GetComponent<Button>().onClick.AddListener(() => ScreenFlowManager.Instance.ShowFighterDetailsScreen(shown, false));
+			AddEntry(m_ContentHolder, m_ButtonPrefab, fighter.NameFull, () => ScreenFlowManager.Instance.ShowFighterDetailsScreen(shown, false));
 		}
+	}
+
+	/// <summary>A button made from the prefab under the content holder, labelled and with its action.</summary>
+	internal static void AddEntry(GameObject contentHolder, GameObject buttonPrefab, string label, UnityAction action)
+	{
+		GameObject entry = Object.Instantiate(buttonPrefab, contentHolder.transform);
+		entry.SetActive(true);
+		I2.Loc.LocUtils.SetTranslatedStringOnUI(entry.transform.GetComponentsInChildren<TextMeshProUGUI>()[0], label, true);
+		entry.GetComponent<Button>().onClick.AddListener(action);
 	}
 }

@@ -16,11 +16,6 @@ public class GamePlanScreen : ScreenBaseComponent
 		m_PlayerFighter = playerFighter;
 		m_Opponent = opponent;
 		m_Agreement = agreement;
-		ShowLines(playerFighter.NameFull, opponent.Forename + " " + opponent.Surname);
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, playerFighter.NameFull, opponent.Forename + " " + opponent.Surname);
 	}
 }

@@ -17,16 +17,6 @@ public class LeagueContractOfferScreen : ScreenBaseComponent
 		m_Offer = offer;
 		m_ExistingOffers = existingOffers;
 		LeagueContractOffer terms = offer.Negotiation.Offer;
-		ShowLines(fighter.NameFull, BalanceDatabase.GetLeagueNameTranslated(offer.LeagueID), Format("ContractTermsFormat", terms.NumFights, LocUtils.GetCostString(terms.UnderCardPay), LocUtils.GetCostString(terms.MainCardPay), LocUtils.GetCostString(terms.MainEventPay)));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, fighter.NameFull, BalanceDatabase.GetLeagueNameTranslated(offer.LeagueID), Format("ContractTermsFormat", terms.NumFights, LocUtils.GetCostString(terms.UnderCardPay), LocUtils.GetCostString(terms.MainCardPay), LocUtils.GetCostString(terms.MainEventPay)));
 	}
 }

@@ -22,11 +22,6 @@ public class LeagueContractOffersScreen : ScreenBaseComponent
 				lines.Add(BalanceDatabase.GetLeagueNameTranslated(league.Key));
 			}
 		}
-		ShowLines(lines.ToArray());
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, lines.ToArray());
 	}
 }

@@ -16,17 +16,6 @@ public class PostFightFeedbackScreen : ScreenBaseComponent
 		m_Agreement = agreement;
 		m_WonFight = wonFight;
 		m_ResultType = resultType;
-		ShowLines(ResultLines(agreement, wonFight, resultType, perfBonus, fighterPopChange));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string[] ResultLines(BoutAgreement agreement, bool wonFight, EFightResult resultType, int bonus, float popularityChange)
-	{
-		PlayerFighterInfo fighter = PlayerData.GetFighter(agreement.PlayersFighterID);
-		return new string[] { fighter != null ? fighter.NameFull : string.Empty, LocUtils.GetTranslationWithDefault(wonFight ? "FightWon" : "FightLost"), LocUtils.GetTranslationWithDefault("Result" + resultType), LocUtils.GetCostString(bonus), TweetHelpers.GetFormattedTweetEffect(TweetHelpers.EffectType.TweetEffectFighterHappiness, popularityChange) };
+		ShowLines(m_Details, PostFightScreen.ResultLines(agreement, wonFight, resultType, perfBonus, fighterPopChange));
 	}
 }

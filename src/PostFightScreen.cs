@@ -16,15 +16,10 @@ public class PostFightScreen : ScreenBaseComponent
 		m_Agreement = agreement;
 		m_WonFight = wonFight;
 		m_ResultType = resultType;
-		ShowLines(ResultLines(agreement, wonFight, resultType, performanceBonus, fighterPopChange));
+		ShowLines(m_Details, ResultLines(agreement, wonFight, resultType, performanceBonus, fighterPopChange));
 	}
 
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string[] ResultLines(BoutAgreement agreement, bool wonFight, EFightResult resultType, int bonus, float popularityChange)
+	internal static string[] ResultLines(BoutAgreement agreement, bool wonFight, EFightResult resultType, int bonus, float popularityChange)
 	{
 		PlayerFighterInfo fighter = PlayerData.GetFighter(agreement.PlayersFighterID);
 		return new string[] { fighter != null ? fighter.NameFull : string.Empty, LocUtils.GetTranslationWithDefault(wonFight ? "FightWon" : "FightLost"), LocUtils.GetTranslationWithDefault("Result" + resultType), LocUtils.GetCostString(bonus), TweetHelpers.GetFormattedTweetEffect(TweetHelpers.EffectType.TweetEffectFighterHappiness, popularityChange) };

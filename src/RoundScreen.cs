@@ -22,11 +22,6 @@ public class RoundScreen : ScreenBaseComponent
 		m_Intensity = intensity;
 		m_LocationPreference = location_pref;
 		m_Techniques = techniques;
-		ShowLines(playerFighter.NameFull, opp.Forename + " " + opp.Surname, intensity.ToString(), location_pref.ToString());
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, playerFighter.NameFull, opp.Forename + " " + opp.Surname, intensity.ToString(), location_pref.ToString());
 	}
 }

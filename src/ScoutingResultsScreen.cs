@@ -12,11 +12,6 @@ public class ScoutingResultsScreen : ScreenBaseComponent
 	public void PopulateProspects(int scoutingLevelIndex)
 	{
 		m_ScoutingLevelIndex = scoutingLevelIndex;
-		ShowLines(PlayerData.Raw.GymSettings.Prospects.ConvertAll(prospect => prospect.NameFull).ToArray());
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, PlayerData.Raw.GymSettings.Prospects.ConvertAll(prospect => prospect.NameFull).ToArray());
 	}
 }

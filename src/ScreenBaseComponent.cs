@@ -140,6 +140,17 @@ public class ScreenBaseComponent : MonoBehaviour
 		m_TutorialDisabledButtons.Remove(button);
 	}
 
+	/// <summary>Shows the lines, one under another, in the text.</summary>
+	protected static void ShowLines(TextMeshProUGUI text, params string[] lines)
+	{
+		I2.Loc.LocUtils.SetTranslatedStringOnUI(text, string.Join("\n", lines), true);
+	}
+
+	protected static string Format(string term, params object[] values)
+	{
+		return I2.Loc.LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+	}
+
 	protected void SetupFighterAgeHeightReach(PlayerFighterInfo fighter, TextMeshProUGUI age, TextMeshProUGUI height, TextMeshProUGUI reach)
 	{
 		I2.Loc.LocUtils.SetTranslatedStringOnUI(age, fighter.Fighter.Age.ToString());

@@ -21,7 +21,7 @@ public class SkillsListScreen : ScreenBaseComponent
 		{
 			lines.Add(LocUtils.GetTranslationWithDefault("Stat" + stat) + ": " + fighter.Fighter.GetStatForUI(stat));
 		}
-		ShowLines(lines.ToArray());
+		ShowLines(m_Details, lines.ToArray());
 	}
 
 	public void SetupCoachData(Coach coach, EScreen returnScreen)
@@ -29,16 +29,6 @@ public class SkillsListScreen : ScreenBaseComponent
 		m_Fighter = null;
 		m_Coach = coach;
 		m_ReturnScreen = returnScreen;
-		ShowLines(coach.Name, Format("CoachSalaryFormat", LocUtils.GetCostString(coach.Salary)));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string Format(string term, params object[] values)
-	{
-		return LocUtils.GetTermTranslationWithUntranslatedParameters(term, new List<object>(values).ConvertAll(v => v.ToString()), false);
+		ShowLines(m_Details, coach.Name, Format("CoachSalaryFormat", LocUtils.GetCostString(coach.Salary)));
 	}
 }

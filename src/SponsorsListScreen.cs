@@ -12,17 +12,12 @@ public class SponsorsListScreen : ScreenBaseComponent
 	public void SetupFighterData(PlayerFighterInfo fighter)
 	{
 		m_Fighter = fighter;
-		ShowLines(fighter.NameFull, LocUtils.GetTranslationWithDefault(fighter.GetSponsorName()));
+		ShowLines(m_Details, fighter.NameFull, LocUtils.GetTranslationWithDefault(fighter.GetSponsorName()));
 	}
 
 	public void SetupForGym()
 	{
 		m_Fighter = null;
-		ShowLines(PlayerData.GymName, LocUtils.GetTranslationWithDefault(PlayerData.CorporateSponsorID != 0 ? BalanceDatabase.Sponsors.GetSponsorName(PlayerData.CorporateSponsorID) : "SponsorNone"));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, PlayerData.GymName, LocUtils.GetTranslationWithDefault(PlayerData.CorporateSponsorID != 0 ? BalanceDatabase.Sponsors.GetSponsorName(PlayerData.CorporateSponsorID) : "SponsorNone"));
 	}
 }

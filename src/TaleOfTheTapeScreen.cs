@@ -14,15 +14,10 @@ public class TaleOfTheTapeScreen : ScreenBaseComponent
 	{
 		m_Agreement = agreement;
 		m_FromGameplan = fromGameplan;
-		ShowLines(BoutLines(agreement));
+		ShowLines(m_Details, BoutLines(agreement));
 	}
 
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
-	}
-
-	private static string[] BoutLines(BoutAgreement agreement)
+	internal static string[] BoutLines(BoutAgreement agreement)
 	{
 		PlayerFighterInfo fighter = PlayerData.GetFighter(agreement.PlayersFighterID);
 		return new string[] { agreement.GetEventName(), PlayerData.DateString(agreement.DateMonth, agreement.DateYear), fighter != null ? fighter.NameFull : string.Empty, agreement.GetOpponentName() };

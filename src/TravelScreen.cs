@@ -14,11 +14,6 @@ public class TravelScreen : ScreenBaseComponent
 	{
 		m_Agreement = agreement;
 		m_Offers = offers;
-		ShowLines(agreement.Location, LocUtils.GetCostString(agreement.TravelCost + agreement.AccomodationCost + agreement.CoachesCost));
-	}
-
-	private void ShowLines(params string[] lines)
-	{
-		LocUtils.SetTranslatedStringOnUI(m_Details, string.Join("\n", lines), true);
+		ShowLines(m_Details, agreement.Location, LocUtils.GetCostString(agreement.TravelCost + agreement.AccomodationCost + agreement.CoachesCost));
 	}
 }
