@@ -267,8 +267,16 @@ public class GameScene
 	{
 		int dot = target.LastIndexOf('.');
 		Type type = typeof(ScreenFlowManager).Assembly.GetType(target.Substring(0, dot)) ?? typeof(PlayerLoop).Assembly.GetType(target.Substring(0, dot));
-		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance).First(m => m.Name == target.Substring(dot + 1) && m.GetParameters().All(p => p.ParameterType.IsEnum || p.ParameterType.IsPrimitive || p.ParameterType == typeof(string))
+		if (type == null)
+		{
+			throw new ArgumentException("no type " + target.Substring(0, dot));
+		}
+		MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance).FirstOrDefault(m => m.Name == target.Substring(dot + 1) && m.GetParameters().All(p => p.ParameterType.IsEnum || p.ParameterType.IsPrimitive || p.ParameterType == typeof(string))
 			&& (m.GetParameters().Length == words.Length || (m.GetParameters().Length > 0 && m.GetParameters().Length < words.Length && m.GetParameters().Last().ParameterType == typeof(string))));
+		if (method == null)
+		{
+			throw new ArgumentException("no public method " + target + " taking " + words.Length + " argument(s)");
+		}
 		int count = method.GetParameters().Length;
 		if (count < words.Length)
 		{

@@ -37,8 +37,9 @@ public static class TutorialManager
 		if (Stage != TutorialStage.FINISHED)
 		{
 			ScreenFlowManager flow = ScreenFlowManager.Instance;
-			string tag = flow.GetTutorialString(flow.m_CurrentScreen);
-			text = tag != string.Empty ? "Tutorial/" + tag : null;
+			string term = "Tutorial/" + flow.GetTutorialString(flow.m_CurrentScreen);
+			// A screen with no tutorial text leaves the header's text hidden.
+			text = I2.Loc.LocUtils.GetTranslationWithDefault(term) != term ? term : null;
 		}
 		ScreenHeaderControl.SetTutorialText(text);
 	}

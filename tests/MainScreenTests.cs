@@ -151,6 +151,22 @@ public class MainScreenTests : SceneTest
 	}
 
 	[Fact]
+	public void AfterAYearOfPlayTheRatingPromptAsksOnceAndYesOpensTheStore()
+	{
+		NewCareer();
+		PlayerData.Raw.Year = 2016;
+		Flow.ShowScreen(EScreen.CREDITS);
+		Flow.ShowScreen(EScreen.MAIN);
+		m_Scene.Settle();
+		Click("Yes");
+		Assert.Equal(RatingModal.STORE_URL, Application.OpenedURLs[Application.OpenedURLs.Count - 1]);
+		Flow.ShowScreen(EScreen.CREDITS);
+		Flow.ShowScreen(EScreen.MAIN);
+		m_Scene.Settle();
+		Assert.False(ModalWindow.Showing);
+	}
+
+	[Fact]
 	public void TutorialStagesLimitTheButtonsAndTheFinishedTutorialNudgesOnce()
 	{
 		NewCareer(false);

@@ -91,6 +91,11 @@ public class MoneyTests : SceneTest
 		Assert.False(menu.m_TeamComms.m_Button.interactable);
 		Assert.True(menu.m_TeamComms.m_NotAvailableText.activeSelf);
 		Assert.True(menu.m_LosingMoneyBadge.activeSelf);
+		fighter.ModifyHappiness(-1f);
+		menu.ShowTeamCommunications();
+		Flow.ShowScreen(EScreen.MONTH_END_MAIN_SCREEN);
+		Assert.True(menu.m_TeamComms.m_Button.interactable);
+		Assert.True(menu.m_TeamCommsBadge.activeSelf);
 
 		m_Scene.Settle();
 		Click("Next");

@@ -166,6 +166,22 @@ public class SharedUITests : SceneTest
 		Assert.False(backing.m_Canvas.enabled);
 		Assert.False(backing.enabled);
 
+		DisableComponentInFirstUpdate disabler = go.AddComponent<DisableComponentInFirstUpdate>();
+		disabler.m_Component = go.AddComponent<Canvas>();
+		disabler.Restart();
+		Assert.True(disabler.m_Component.enabled);
+		PlayerLoop.RunFrames(1);
+		Assert.False(disabler.m_Component.enabled);
+
+		ListEntryPaddingAnim padding = go.AddComponent<ListEntryPaddingAnim>();
+		LayoutElement layout = go.AddComponent<LayoutElement>();
+		padding.StartShrink(300f);
+		Assert.Equal(300f, layout.minHeight);
+		PlayerLoop.RunFrames(15);
+		Assert.InRange(layout.minHeight, 100f, 200f);
+		PlayerLoop.RunFrames(15);
+		Assert.Equal(0f, layout.minHeight);
+
 		SliderVisibilityControl control = new GameObject().AddComponent<SliderVisibilityControl>();
 		control.m_ScrollRect = (RectTransform)new GameObject().transform;
 		control.m_ScrollRect.sizeDelta = new Vector2(100f, 100f);
