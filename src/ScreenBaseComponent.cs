@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class ScreenBaseComponent : MonoBehaviour
 {
 	public EScreen m_ScreenType = EScreen.NONE;
-	/// <summary>Left unset, the help tag is the screen's type; an empty tag gives the screen no help.</summary>
+	/// <summary>Left unset, the help tag is the screen's type when there is help text for it; an empty tag gives the screen no help.</summary>
 	public string m_HelpTextTag = null;
 	public string m_TutorialTextTag = string.Empty;
 	public string m_ShowAnim = "Show";
@@ -23,7 +23,14 @@ public class ScreenBaseComponent : MonoBehaviour
 	private static List<Button> s_PausedButtons = new List<Button>();
 
 	public EScreen ScreenType { get { return m_ScreenType; } }
-	public string HelpTextTag { get { return m_HelpTextTag ?? m_ScreenType.ToString(); } }
+	public string HelpTextTag
+	{
+		get
+		{
+			string term = "ScreenHelp/" + m_ScreenType;
+			return m_HelpTextTag ?? (I2.Loc.LocUtils.GetTranslationWithDefault(term) != term ? m_ScreenType.ToString() : string.Empty);
+		}
+	}
 	public string TutorialTextTag { get { return m_TutorialTextTag; } }
 	public bool ShowHelpButton { get { return HelpTextTag != string.Empty; } }
 	public bool ShowScreenshotButton { get { return GetShareScreenshotText() != string.Empty; } }

@@ -95,6 +95,9 @@ public class FlowTests : SceneTest
 		Assert.Contains("[help]\n  Your gym: your fighters and coaches", m_Scene.Describe());
 		Click("Confirm");
 		Assert.DoesNotContain("[help]", m_Scene.Describe());
+		Flow.ShowScreen(EScreen.CREDITS);
+		Assert.False(Flow.ShowHelpButton());
+		Assert.False(HelpButtonControl.Instance.m_HelpButton.gameObject.activeSelf);
 	}
 
 	[Fact]
