@@ -19,8 +19,6 @@ public class FighterHistory
 	public int NumFights { get { return m_Fights.Count; } }
 	public int TotalWins { get { return m_Fights.FindAll(f => f.m_Won).Count; } }
 	public int TotalLosses { get { return NumFights - TotalWins; } }
-	public int LeagueWins { get { return m_LeagueWins; } }
-	public int LeagueLosses { get { return m_LeagueLosses; } }
 	public bool WinningStreak { get { return m_Fights.Count > 0 && m_Fights[m_Fights.Count - 1].m_Won; } }
 
 	/// <summary>The run of wins or of losses that the last fight belongs to.</summary>

@@ -24,10 +24,6 @@ public class LeagueEventFight
 		m_WeightClass = weight_class;
 	}
 
-	public uint WinnerID { get { return m_WinnerID; } }
-	public uint LoserID { get { return m_LoserID; } }
-	public int WinnerInitRank { get { return m_WinnerInitRank; } }
-	public int LoserInitRank { get { return m_LoserInitRank; } }
 	public int WinnerRank { get; set; }
 	public int LoserRank { get; set; }
 	public EFightResult ResultType { get; set; }

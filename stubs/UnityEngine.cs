@@ -443,19 +443,11 @@ namespace UnityEngine
 		public static int frameCount { get { return PlayerLoop.FrameCount; } }
 	}
 
-	public enum RuntimePlatform
-	{
-		LinuxPlayer,
-		Android,
-		IPhonePlayer
-	}
-
 	public class Application
 	{
 		/// <summary>Addresses the game asked to open; there is no browser here.</summary>
 		public static readonly List<string> OpenedURLs = new List<string>();
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static string persistentDataPath { get { return PlayerLoop.DataFolder; } }
 
 		public static void OpenURL(string url)
