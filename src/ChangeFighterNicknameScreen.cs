@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The fighter whose nickname is to change, with the one now used.</summary>

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using I2.Loc;
 using TMPro;
 

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The poster of a league event with the player's fighter on its card.</summary>

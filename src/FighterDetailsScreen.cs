@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>A fighter's details: name, age, level, league, record and happiness.</summary>

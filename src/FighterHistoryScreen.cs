@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>A fighter's record.</summary>

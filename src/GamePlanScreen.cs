@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The game plan for a fight: the player's fighter and the opponent.</summary>

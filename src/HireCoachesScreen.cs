@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The coaches for hire; a coach just hired is taken off the list.</summary>

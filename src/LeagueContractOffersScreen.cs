@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The leagues that would offer a fighter a contract.</summary>

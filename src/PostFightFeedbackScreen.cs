@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The feedback after a fight: the result, the bonus and the popularity change.</summary>

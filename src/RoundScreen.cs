@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>A round of a fight: the fighters and the plan chosen for it.</summary>

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using I2.Loc;
 using TMPro;
 
 /// <summary>The booked fight before it starts: the event, the date and the two fighters.</summary>
