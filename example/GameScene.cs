@@ -46,6 +46,8 @@ public class GameScene
 		{ EScreen.LOAN_SCREEN, typeof(LoanScreen) }, { EScreen.FIGHTER_HISTORY, typeof(FighterHistoryScreen) },
 	};
 
+	private static readonly string[] OVERLAYS = { "modal", "help", "update notes", "sponsor message", "start" };
+
 	public ScreenFlowManager Flow { get; private set; }
 
 	/// <summary>Drops any earlier scene, builds this one (wiring the few events the editor would) with saves in the data folder (null: the one the
@@ -55,6 +57,8 @@ public class GameScene
 		PlayerLoop.Reset(dataFolder);
 		Flow = Add<ScreenFlowManager>();
 		Flow.m_StartScreen = startScreen;
+		// As the scene holds it: no screen has been shown yet.
+		Flow.m_CurrentScreen = EScreen.NONE;
 		Add<PlayerData>().m_NewGameEveryRun = newGameEveryRun;
 		foreach (Type type in new[] { typeof(BalanceDatabase), typeof(ModalWindow), typeof(SharedScrollListManager), typeof(SponsorMessageOverlay), typeof(UpdateNotesModal), typeof(FooterButtonsControl), typeof(ScreenHeaderControl), typeof(HelpButtonControl), typeof(MusicManager) })
 		{
@@ -247,7 +251,10 @@ public class GameScene
 	/// <summary>Presses the visible, interactable button with this label; false when there is none.</summary>
 	public bool Click(string label)
 	{
-		foreach (KeyValuePair<string, Component[]> region in Regions())
+		// A full-screen overlay takes the clicks meant for what lies under it: only the topmost one showing can be pressed.
+		List<KeyValuePair<string, Component[]>> regions = Regions();
+		int top = regions.FindIndex(r => OVERLAYS.Contains(r.Key));
+		foreach (KeyValuePair<string, Component[]> region in top >= 0 ? regions.GetRange(top, 1) : regions)
 		{
 			foreach (Component part in region.Value.Where(p => p != null))
 			{
@@ -262,11 +269,11 @@ public class GameScene
 		return false;
 	}
 
-	/// <summary>Calls a public method of the scene's component of that type, or a static one, with the words as its arguments.</summary>
+	/// <summary>Calls a public method of the game's component of that type in the scene, or a static one, with the words as its arguments.</summary>
 	public object Call(string target, string[] words)
 	{
 		int dot = target.LastIndexOf('.');
-		Type type = typeof(ScreenFlowManager).Assembly.GetType(target.Substring(0, dot)) ?? typeof(PlayerLoop).Assembly.GetType(target.Substring(0, dot));
+		Type type = typeof(ScreenFlowManager).Assembly.GetType(target.Substring(0, dot));
 		if (type == null)
 		{
 			throw new ArgumentException("no type " + target.Substring(0, dot));

@@ -90,11 +90,6 @@ public class PlayerData : Singleton<PlayerData>
 		}
 		Instance.m_Data = loaded;
 		loaded.PostLoadFixup();
-		// MAIN is only the flow's starting record here; it has not been shown yet.
-		if (flow.m_CurrentScreen == EScreen.MAIN)
-		{
-			flow.m_CurrentScreen = EScreen.NONE;
-		}
 		flow.ShowScreen(EScreen.MAIN);
 	}
 

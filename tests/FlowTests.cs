@@ -31,8 +31,10 @@ public class FlowTests : SceneTest
 		Assert.Equal(TutorialStage.FINISHED, TutorialManager.Stage);
 		Assert.Contains("February 2015", m_Scene.Describe());
 
-		StartScene(EScreen.CREDITS);
-		Assert.Equal(EScreen.CREDITS, Flow.m_CurrentScreen);
+		StartScene(EScreen.MAIN);
+		Assert.Equal(EScreen.MAIN, Flow.m_CurrentScreen);
+		Assert.Contains("[screen MAIN]\n  January 2015\n", m_Scene.Describe());
+		Assert.Contains("[footer]\n  <Options>", m_Scene.Describe());
 		StartScene(EScreen.NONE, true);
 		Assert.Equal(EScreen.PLAYER_START, Flow.m_CurrentScreen);
 		Assert.False(PlayerData.HasExistingGame());

@@ -85,6 +85,7 @@ public class MainScreenTests : SceneTest
 		Assert.Contains("Remove the ads for $1.99?", m_Scene.Describe());
 		Click("No");
 		Assert.Contains("[sponsor message]", m_Scene.Describe());
+		Assert.False(m_Scene.Click("Next month"));
 		int ads = UnityAdsWrapper.AdsShown;
 		Click("m_Button");
 		Assert.Equal(ads + 1, UnityAdsWrapper.AdsShown);
@@ -122,6 +123,8 @@ public class MainScreenTests : SceneTest
 		Refresh();
 		Click("Next month");
 		Click("Yes");
+		Assert.False(IAP.IsProductPurchased(ref IAP.REMOVE_ADS_IAP));
+		Assert.Throws<System.ArgumentException>(() => m_Scene.Call("UM_InAppPurchaseManager.CompletePurchase", new[] { IAP.REMOVE_ADS_IAP }));
 		Assert.False(IAP.IsProductPurchased(ref IAP.REMOVE_ADS_IAP));
 		Assert.Contains("[sponsor message]", m_Scene.Describe());
 		Click("m_Button");
