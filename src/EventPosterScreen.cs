@@ -12,4 +12,9 @@ public class EventPosterScreen : ScreenBaseComponent
 		m_Agreement = agreement;
 		ShowLines(m_Details, TaleOfTheTapeScreen.BoutLines(agreement));
 	}
+
+	public override void SetupFooterButtons()
+	{
+		FooterButtonsControl.SetRHSButtonFull("MainScreenTakeFightTitle", () => ScreenFlowManager.Instance.TakeFightImpl(m_Agreement), ColourPaletteType.POSITIVE_BUTTON);
+	}
 }

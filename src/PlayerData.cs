@@ -78,7 +78,7 @@ public class PlayerData : Singleton<PlayerData>
 		SaveLoad.Save(Raw);
 	}
 
-	/// <summary>Loads the saved career and shows MAIN; a save that can't be read is quarantined and a new career begins.</summary>
+	/// <summary>Loads the saved career and shows MAIN, or the game-over screen for a bankrupt one; a save that can't be read is quarantined and a new career begins.</summary>
 	public static void Load()
 	{
 		PlayerDataRaw loaded = SaveLoad.Load();
@@ -90,7 +90,14 @@ public class PlayerData : Singleton<PlayerData>
 		}
 		Instance.m_Data = loaded;
 		loaded.PostLoadFixup();
-		flow.ShowScreen(EScreen.MAIN);
+		if (loaded.GameOver)
+		{
+			flow.ShowEndGameMessage();
+		}
+		else
+		{
+			flow.ShowScreen(EScreen.MAIN);
+		}
 	}
 
 	/// <summary>Drops the career and its save; a new one starts from the beginning of the tutorial.</summary>
@@ -142,6 +149,12 @@ public class PlayerData : Singleton<PlayerData>
 	public static void AddFighterReport(uint fighterID, FRStatChange report)
 	{
 		GetReport(fighterID).StatChanges.Add(report);
+	}
+
+	/// <summary>A fight's outcome this month: the report then shows the injury or ban it left.</summary>
+	public static void AddFighterReport(uint fighterID, EFightResult outcome)
+	{
+		GetReport(fighterID).Outcomes.Add(outcome);
 	}
 
 	public static void AddCantImproveReport(uint fighterID, EFighterStats stat)

@@ -19,7 +19,7 @@ public class FlowTests : SceneTest
 	}
 
 	[Fact]
-	public void StartWithASaveLoadsItAndShowsMain()
+	public void StartWithASaveLoadsItAndShowsMainOrTheGameOver()
 	{
 		NewCareer();
 		PlayerData.EndOfMonth();
@@ -30,6 +30,11 @@ public class FlowTests : SceneTest
 		Assert.Equal(2, PlayerData.Month);
 		Assert.Equal(TutorialStage.FINISHED, TutorialManager.Stage);
 		Assert.Contains("February 2015", m_Scene.Describe());
+
+		PlayerData.GameOver = true;
+		PlayerData.Save();
+		StartScene();
+		Assert.Equal(EScreen.GAME_OVER, Flow.m_CurrentScreen);
 
 		StartScene(EScreen.MAIN);
 		Assert.Equal(EScreen.MAIN, Flow.m_CurrentScreen);

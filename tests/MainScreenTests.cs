@@ -132,25 +132,25 @@ public class MainScreenTests : SceneTest
 	}
 
 	[Fact]
-	public void TakingAFightGoesToThePosterOrToTheWeighIn()
+	public void TakingAFightInAnotherLeagueGoesByThePosterAndTheSponsorToTheWeighIn()
 	{
 		NewCareer();
 		PlayerFighterInfo fighter = AddFighter(1);
-		BoutAgreement bout = BookFight(fighter, 1);
+		BookFight(fighter, 1);
+		fighter.MissWeightChance = 1f;
+		SetBalance("PEDMissWeightHighChance", 2f);
 		Refresh();
 		Click("Take fight");
 		Assert.Equal(EScreen.EVENT_POSTER_SCREEN, Flow.m_CurrentScreen);
 		Assert.Equal(MusicManager.TrackName.FIGHT_INTRO, MusicManager.Instance.CurrentTrack);
 
-		fighter.MissWeightChance = 1f;
 		int interstitials = AdMobWrapper.InterstitialsShown;
-		Flow.TakeFightImpl(bout);
-		m_Scene.Settle();
-		Assert.Contains("RFC 1", m_Scene.Describe());
+		Click("Take fight");
+		Assert.Contains("[sponsor message]\n  RFC 1", m_Scene.Describe());
 		Click("m_Button");
 		Assert.Equal(interstitials + 1, AdMobWrapper.InterstitialsShown);
-		Assert.Equal(bout.PlayerFighterMissesWeight ? EScreen.MISSED_WEIGHT_SCREEN : EScreen.FIGHT_TALE_OF_TAPE, Flow.m_CurrentScreen);
-		Assert.Equal(bout.PlayerFighterMissesWeight ? 1 : 0, fighter.MissedWeight);
+		Assert.Equal(EScreen.MISSED_WEIGHT_SCREEN, Flow.m_CurrentScreen);
+		Assert.Equal(1, fighter.MissedWeight);
 	}
 
 	[Fact]

@@ -135,12 +135,18 @@ public class MoneyTests : SceneTest
 		PlayerData.AddFighterReport(fighter.Fighter.ID, new FRStatChange(EFighterStats.Fitness, 50, 52));
 		PlayerData.AddCantImproveReport(fighter.Fighter.ID, EFighterStats.StrikingOffensive);
 		PlayerData.AddInjuryHealedReport(fighter.Fighter.ID);
+		PlayerData.AddFighterReport(fighter.Fighter.ID, EFightResult.KO);
+		PlayerFighterInfo banned = AddFighter();
+		banned.DrugBanTimeRemaining = 6;
+		PlayerData.AddFighterReport(banned.Fighter.ID, EFightResult.Decision);
 		Flow.ShowScreen(EScreen.MONTH_END_BULLET_POINTS);
 		m_Scene.Settle();
 		string list = m_Scene.Describe();
 		Assert.Contains("Fighter reports: December", list);
 		Assert.Contains(fighter.NameFull + " (injured)", list);
 		Assert.Contains("Ready to return from injury", list);
+		Assert.Contains("Injured for 2 months", list);
+		Assert.Contains(banned.NameFull + " (banned)\n  Banned for 6 months", list);
 		Assert.Contains("Rank: #5 to #2 in the Local Circuit", list);
 		Assert.Contains("Moved from the Local Circuit to the Regional Fight Club", list);
 		Assert.Contains("Striking can't improve any more", list);

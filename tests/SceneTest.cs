@@ -10,6 +10,7 @@ public abstract class SceneTest : IDisposable
 {
 	protected readonly string m_DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	protected GameScene m_Scene;
+	private readonly System.Collections.Generic.Dictionary<BalanceDatabase.BalanceFile.MiscValue, float> m_ChangedBalance = new System.Collections.Generic.Dictionary<BalanceDatabase.BalanceFile.MiscValue, float>();
 
 	protected GameScene StartScene(EScreen startScreen = EScreen.NONE, bool newGameEveryRun = false)
 	{
@@ -60,8 +61,23 @@ public abstract class SceneTest : IDisposable
 		return info;
 	}
 
+	/// <summary>Sets a misc balance value for this test only (the balance data is loaded once per run), so that a roll on it is certain.</summary>
+	protected void SetBalance(string name, float value)
+	{
+		BalanceDatabase.BalanceFile.MiscValue misc = BalanceDatabase.Data.m_Misc.Find(m => m.m_Name == name);
+		if (!m_ChangedBalance.ContainsKey(misc))
+		{
+			m_ChangedBalance[misc] = misc.m_Value;
+		}
+		misc.m_Value = value;
+	}
+
 	public void Dispose()
 	{
+		foreach (System.Collections.Generic.KeyValuePair<BalanceDatabase.BalanceFile.MiscValue, float> changed in m_ChangedBalance)
+		{
+			changed.Key.m_Value = changed.Value;
+		}
 		PlayerLoop.Reset(m_DataFolder);
 		if (Directory.Exists(m_DataFolder))
 		{
