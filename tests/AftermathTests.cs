@@ -73,19 +73,14 @@ public class AftermathTests : SceneTest
 	}
 
 	[Fact]
-	public void LongInjuryMayEndTheCareerAndReleasingAsksFirst()
+	public void LongInjuryLowersTheRetiralAgeAndReleasingAsksFirst()
 	{
 		FighterWithFight();
+		SetBalance("InjuryLength_LongBandChanceOfPlayerReleaseOnScreen", -1f);
 		int retiralAge = m_Fighter.RetiralAge;
 		Flow.ShowInjuryScreen(m_Bout, EInjuryBand.Long);
 		m_Scene.Settle();
-		bool careerOver = m_Scene.Describe().Contains("ends his career") || m_Scene.Describe().Contains("ends her career");
 		Click("Confirm");
-		if (careerOver)
-		{
-			Assert.Empty(PlayerData.Fighters);
-			return;
-		}
 		Assert.Equal(retiralAge - 1, m_Fighter.RetiralAge);
 
 		Flow.ShowScreen(EScreen.MAIN);
@@ -96,6 +91,18 @@ public class AftermathTests : SceneTest
 		Click("Yes");
 		Assert.Empty(PlayerData.Fighters);
 		Assert.Equal(EScreen.MAIN, Flow.m_CurrentScreen);
+	}
+
+	[Fact]
+	public void ALongInjuryThatEndsTheCareerReleasesTheFighter()
+	{
+		FighterWithFight();
+		SetBalance("InjuryLength_LongBandChanceOfPlayerReleaseOnScreen", 1f);
+		Flow.ShowInjuryScreen(m_Bout, EInjuryBand.Long);
+		m_Scene.Settle();
+		Assert.Contains(m_Fighter.IsFemaleFighter() ? "ends her career" : "ends his career", m_Scene.Describe());
+		Click("Confirm");
+		Assert.Empty(PlayerData.Fighters);
 	}
 
 	[Fact]

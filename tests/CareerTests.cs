@@ -114,6 +114,10 @@ public class CareerTests : SceneTest
 		NewCareer();
 		PlayerFighterInfo fighter = AddFighter(2);
 		fighter.History.RecordFight(7, true, EFightResult.KO);
+		fighter.Nickname = "The Test";
+		fighter.Perks.Add(2);
+		fighter.ModifyHappiness(-1f);
+		fighter.MissWeightChance = 0.3f;
 		Raw.AddBoutAgreement(new BoutAgreement(fighter.Fighter.ID, 0, 2, 3, 2015, ECardPlacement.MainEvent, 0, "USA", 10, 20, 30));
 		Raw.TakeOutLoan(10000, 1000);
 		PlayerData.Coaches.Add(new Coach("Coach Carter", 400, 6));
@@ -125,6 +129,14 @@ public class CareerTests : SceneTest
 		Assert.Equal(TutorialStage.FINISHED, TutorialManager.Stage);
 		PlayerFighterInfo loaded = PlayerData.GetFighter(fighter.Fighter.ID);
 		Assert.Equal(fighter.NameFull, loaded.NameFull);
+		Assert.Equal("The Test", loaded.Nickname);
+		Assert.Equal(2, loaded.Perks[0]);
+		Assert.Equal(0.3f, loaded.MissWeightChance);
+		Assert.Equal(fighter.Happiness, loaded.Happiness);
+		Assert.Equal(fighter.RetiralAge, loaded.RetiralAge);
+		Assert.Equal(fighter.Fighter.Level, loaded.Fighter.Level);
+		Assert.Equal(2, loaded.CurrentLeague);
+		Assert.True(loaded.HasUnlockedTier(1));
 		Assert.Equal(9, loaded.Rank);
 		Assert.Equal(9, Raw.GetRank(fighter.Fighter.ID, 2, fighter.Fighter.WeightClass));
 		Assert.Equal(1, loaded.History.GetNumWinsByType(EFightResult.KO));

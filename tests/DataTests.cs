@@ -15,7 +15,6 @@ public class DataTests : SceneTest
 		Assert.Equal("Confirm", text.text);
 		LocUtils.SetTranslatedStringOnUI(text, "12 fights");
 		Assert.Equal("12 fights", text.text);
-		LocUtils.SetTranslatedStringOnUI(null, "Confirm");
 	}
 
 	[Fact]

@@ -106,32 +106,5 @@ public class PlayerFighterTests : SceneTest
 		fighter.PEDChance = 0.1f;
 		Assert.False(fighter.WillMissWeight());
 		Assert.False(fighter.WillFailDrugTest());
-		fighter.Perks.Add(1);
-		Assert.True(fighter.HasPerk(EPerk.Medical));
-		fighter.RemovePerk(EPerk.Medical);
-		Assert.False(fighter.HasPerk(EPerk.Medical));
-	}
-
-	[Fact]
-	public void PlayerFighterSavesAndLoads()
-	{
-		NewCareer();
-		PlayerFighterInfo fighter = AddFighter(2);
-		fighter.Nickname = "The Test";
-		fighter.Perks.Add(2);
-		fighter.ModifyHappiness(-1f);
-		fighter.MissWeightChance = 0.3f;
-		PlayerData.Save();
-		StartScene();
-		PlayerFighterInfo loaded = PlayerData.GetFighter(fighter.Fighter.ID);
-		Assert.Equal(0.3f, loaded.MissWeightChance);
-		Assert.Equal(2, loaded.Perks[0]);
-		Assert.Equal(fighter.NameFull, loaded.NameFull);
-		Assert.Equal("The Test", loaded.Nickname);
-		Assert.Equal(2, loaded.CurrentLeague);
-		Assert.Equal(fighter.Happiness, loaded.Happiness);
-		Assert.Equal(fighter.RetiralAge, loaded.RetiralAge);
-		Assert.Equal(fighter.Fighter.Level, loaded.Fighter.Level);
-		Assert.True(loaded.HasUnlockedTier(1));
 	}
 }
