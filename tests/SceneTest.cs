@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -10,7 +11,7 @@ public abstract class SceneTest : IDisposable
 {
 	protected readonly string m_DataFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	protected GameScene m_Scene;
-	private readonly System.Collections.Generic.Dictionary<BalanceDatabase.BalanceFile.MiscValue, float> m_ChangedBalance = new System.Collections.Generic.Dictionary<BalanceDatabase.BalanceFile.MiscValue, float>();
+	private readonly Dictionary<BalanceDatabase.BalanceFile.MiscValue, float> m_ChangedBalance = new Dictionary<BalanceDatabase.BalanceFile.MiscValue, float>();
 
 	protected GameScene StartScene(EScreen startScreen = EScreen.NONE, bool newGameEveryRun = false)
 	{
@@ -74,7 +75,7 @@ public abstract class SceneTest : IDisposable
 
 	public void Dispose()
 	{
-		foreach (System.Collections.Generic.KeyValuePair<BalanceDatabase.BalanceFile.MiscValue, float> changed in m_ChangedBalance)
+		foreach (KeyValuePair<BalanceDatabase.BalanceFile.MiscValue, float> changed in m_ChangedBalance)
 		{
 			changed.Key.m_Value = changed.Value;
 		}
