@@ -337,9 +337,7 @@ public class InvestmentScreen : ScreenBaseComponent
 
 	private void		SetupSocialButtons()
 	{
-		// The default here is 10000, while the reward actually paid defaults to 1000, so the shown
-		// amount can differ from what is paid.
-		int cash = BalanceDatabase.GetMiscBalanceInt(BalanceDatabase.ETags.InvestmentLikeFB, 10000);
+		int cash = BalanceDatabase.GetMiscBalanceInt(BalanceDatabase.ETags.InvestmentLikeFB, 1000);
 
 		// FB
 		SocialButton socialBut = GetSocialButton(ESocial.FB);

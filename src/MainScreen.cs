@@ -68,11 +68,9 @@ public class MainScreen : ScreenBaseComponent
 		if (m_Animator != null && m_ShowAnim.Length > 0)
 		{
 			m_Animator.Play(m_ShowAnim);
-
-			// Values are refreshed only when a show animation plays; without one the screen keeps
-			// its last text.
-			RefreshScreenValues();
 		}
+
+		RefreshScreenValues();
 
 		UpdateTickerStatus();
 
@@ -699,7 +697,7 @@ public class MainScreen : ScreenBaseComponent
 	{
 		bool hasSponsor = (PlayerData.CorporateSponsorID != 0);
 
-		if(PlayerData.CanNudge && !hasSponsor && TutorialManager.Stage == TutorialStage.FINISHED && !TutorialManager.CorporateSponsorshipNudged)
+		if(PlayerData.CanNudge && !hasSponsor && TutorialManager.Stage == TutorialStage.FINISHED && !TutorialManager.CorporateSponsorshipNudged && !ModalWindow.Showing)
 		{
 			ModalWindow.ShowMessage("Tutorial/CorpSponsorNudgeMessage", "Confirm", StoreSeenCorpSponsorMsg, true);
 		}

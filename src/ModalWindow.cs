@@ -150,10 +150,9 @@ public class ModalWindow : Singleton<ModalWindow>
 				m_CurrentTween = null;
 			}
 
-			// The tween is not stored in m_CurrentTween, so the check above only sees a tween some
-			// other code has assigned.
 			Tweener showTween = DOTween.To(() => rect.anchoredPosition, curTarg => rect.anchoredPosition = curTarg, endPos, m_ShowTweenTime);
 			showTween.SetEase(instanceRef.m_AnimEaseIn);
+			m_CurrentTween = showTween;
 		}
 	}
 
@@ -410,8 +409,8 @@ public class ModalWindow : Singleton<ModalWindow>
 
 		if (Time.frameCount >= 100)
 		{
-			// The message is handled before the query; if both are waiting in one frame they share
-			// the main canvas and the query's setup is what remains on screen.
+			// The message is handled before the query; a query waits while the main canvas shows a
+			// message or another query, so neither is overwritten.
 			if (m_PendingMessage != null)
 			{
 				HidePurchasing();
@@ -422,7 +421,7 @@ public class ModalWindow : Singleton<ModalWindow>
 				m_PendingMessage = null;
 			}
 
-			if (m_PendingQuery != null)
+			if (m_PendingQuery != null && (m_ModalCanvas == null || !m_ModalCanvas.enabled))
 			{
 				HidePurchasing();
 

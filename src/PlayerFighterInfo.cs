@@ -685,7 +685,7 @@ public class PlayerFighterInfo
 				balance = achievement.PopularityBoost;
 				if( balance > 0.0f)
 				{
-					Popularity += balance;
+					m_Popularity += balance;
 				}
 
 				balance = achievement.GymRep;

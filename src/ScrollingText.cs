@@ -52,6 +52,7 @@ public class ScrollingText : MonoBehaviour {
         if (m_Scroller != null && m_TextRect != null) {
             m_TextRect.anchoredPosition = m_StartPos;
             m_ScrollerWidth = m_Scroller.preferredWidth;
+            m_ScrollPosition = 0f;
         }
     }
 
@@ -81,17 +82,16 @@ public class ScrollingText : MonoBehaviour {
                 m_ScrollerWidth = preferredWidth;
             }
             if (m_PixelLock) {
-                // In pixel-lock mode each step is rounded to whole units, e.g. speed 1 × 20 ×
-                // 0.016s = 0.32 rounds to 0. The text then stays still at high frame rates unless
-                // the speed is raised.
-                m_ScrollPosition += Mathf.Round(m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime);
+                // In pixel-lock mode the shown offset is rounded to whole units; the position
+                // itself keeps the fractions so slow speeds still move.
+                m_ScrollPosition += m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime;
                 float num = Mathf.Round(m_ScrollPosition);
-                // The modulo wraps the offset into [0, width), e.g. position 530 with width 500
-                // gives x = -30. A zero width makes the result NaN.
-                m_TextRect.anchoredPosition = new Vector3(-(num % m_ScrollerWidth), m_StartPos.y);
+                // The modulo wraps the offset into [0, width) from the design-time x, e.g.
+                // position 530 with width 500 gives start x - 30. Empty text stays at the start.
+                m_TextRect.anchoredPosition = new Vector3(m_StartPos.x - (m_ScrollerWidth > 0f ? num % m_ScrollerWidth : 0f), m_StartPos.y);
             } else {
                 m_ScrollPosition += m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime;
-                m_TextRect.anchoredPosition = new Vector3(-(m_ScrollPosition % m_ScrollerWidth), m_StartPos.y);
+                m_TextRect.anchoredPosition = new Vector3(m_StartPos.x - (m_ScrollerWidth > 0f ? m_ScrollPosition % m_ScrollerWidth : 0f), m_StartPos.y);
             }
         }
     }

@@ -95,10 +95,12 @@ public class SponsorMessageOverlay : Singleton<SponsorMessageOverlay> {
 
     private void HidePostAdd() {
         SetCanvasEnabled(false);
-        // The action is cleared after it runs, so one message triggers it at most once.
+        // The action is cleared before it runs, so one message triggers it at most once and an
+        // action that shows another message keeps that message's action.
         if (m_PostAdActionForMessage != null) {
-            m_PostAdActionForMessage();
+            Action action = m_PostAdActionForMessage;
             m_PostAdActionForMessage = null;
+            action();
         }
     }
 
@@ -138,6 +140,7 @@ public class SponsorMessageOverlay : Singleton<SponsorMessageOverlay> {
                     tweeningRect.anchoredPosition = curTarg;
                 }, showTarget, m_ShowTweenTime);
                 tweener.SetEase(instance.m_AnimEaseIn);
+                m_CurrentTween = tweener;
             }
         }
     }

@@ -83,7 +83,7 @@ public class AftermathTests : SceneTest
 		Click("Confirm");
 		Assert.Equal(retiralAge - 1, m_Fighter.RetiralAge);
 
-		Flow.ShowScreen(EScreen.MAIN);
+		Click("Confirm");
 		Flow.ShowInjuryScreen(m_Bout, EInjuryBand.Short);
 		Injury.ReleaseFighterQuery();
 		m_Scene.Settle();

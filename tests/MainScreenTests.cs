@@ -38,9 +38,11 @@ public class MainScreenTests : SceneTest
 
 		PlayerData.Raw.BankBalance = -50000;
 		PlayerData.Raw.Month = 11;
+		Main.m_ShowAnim = string.Empty;
 		Flow.ShowScreen(EScreen.CREDITS);
 		Flow.ShowScreen(EScreen.MAIN);
 		Assert.True(Main.m_EndGameWarningTicker.activeSelf);
+		Assert.Contains("[screen MAIN]\n  November 2015\n", m_Scene.Describe());
 	}
 
 	[Fact]

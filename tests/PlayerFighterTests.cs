@@ -72,6 +72,8 @@ public class PlayerFighterTests : SceneTest
 		fighter.Fighter.Stats.ImproveStat(EFighterStats.StrikingOffensive, 0.3f, 1f);
 		int striking = fighter.Fighter.GetStatForUI(EFighterStats.StrikingOffensive);
 		float reputation = PlayerData.GetGymReputation();
+		fighter.SetSponsor(1, 5);
+		float popularity = fighter.Popularity;
 		for (int i = 0; i < fighter.CareerGoal.Target1; ++i)
 		{
 			Assert.False(fighter.CareerGoal.Achieved);
@@ -81,6 +83,7 @@ public class PlayerFighterTests : SceneTest
 		Assert.True(fighter.CareerGoal.Achieved);
 		Assert.Equal(striking + 2, fighter.Fighter.GetStatForUI(EFighterStats.StrikingOffensive));
 		Assert.Equal(reputation + 0.02f, PlayerData.GetGymReputation(), 4);
+		Assert.Equal(popularity + 0.05f, fighter.Popularity, 4);
 		fighter.CheckCareerGoalsStats();
 		Assert.Equal(striking + 2, fighter.Fighter.GetStatForUI(EFighterStats.StrikingOffensive));
 		m_Scene.Settle();

@@ -156,6 +156,21 @@ public class SharedUITests : SceneTest
 		marquee.SetActive(true);
 		PlayerLoop.RunFrames(60);
 		Assert.Equal(-100f, text.rectTransform.anchoredPosition.x);
+		// A slow scroll still moves, from the text's own start x; empty text stays there.
+		marquee.SetActive(false);
+		text.rectTransform.anchoredPosition = new Vector2(5f, 0f);
+		GameObject slowMarquee = new GameObject();
+		slowMarquee.SetActive(false);
+		ScrollingText slow = slowMarquee.AddComponent<ScrollingText>();
+		slow.m_Scroller = text;
+		slow.m_ScrollSpeed = 1f;
+		slow.m_UpdateType = ScrollingText.UpdateType.FixedUpdate;
+		slowMarquee.SetActive(true);
+		PlayerLoop.RunFrames(60);
+		Assert.Equal(-15f, text.rectTransform.anchoredPosition.x);
+		text.text = string.Empty;
+		PlayerLoop.RunFrames(1);
+		Assert.Equal(5f, text.rectTransform.anchoredPosition.x);
 
 		ShortLivedBacking backing = go.AddComponent<ShortLivedBacking>();
 		backing.m_Canvas = new GameObject().AddComponent<Canvas>();
