@@ -147,26 +147,24 @@ public class SharedUITests : SceneTest
 
 		TextMeshProUGUI text = new GameObject().AddComponent<TextMeshProUGUI>();
 		text.text = new string('x', 50);
-		GameObject marquee = new GameObject();
-		marquee.SetActive(false);
-		ScrollingText scroller = marquee.AddComponent<ScrollingText>();
-		scroller.m_Scroller = text;
-		scroller.m_ScrollSpeed = 30f;
-		scroller.m_UpdateType = ScrollingText.UpdateType.FixedUpdate;
-		marquee.SetActive(true);
-		PlayerLoop.RunFrames(60);
+		GameObject StartMarquee(float speed)
+		{
+			GameObject marquee = new GameObject();
+			marquee.SetActive(false);
+			ScrollingText scroller = marquee.AddComponent<ScrollingText>();
+			scroller.m_Scroller = text;
+			scroller.m_ScrollSpeed = speed;
+			scroller.m_UpdateType = ScrollingText.UpdateType.FixedUpdate;
+			marquee.SetActive(true);
+			PlayerLoop.RunFrames(60);
+			return marquee;
+		}
+		GameObject fast = StartMarquee(30f);
 		Assert.Equal(-100f, text.rectTransform.anchoredPosition.x);
 		// A slow scroll still moves, from the text's own start x; empty text stays there.
-		marquee.SetActive(false);
+		fast.SetActive(false);
 		text.rectTransform.anchoredPosition = new Vector2(5f, 0f);
-		GameObject slowMarquee = new GameObject();
-		slowMarquee.SetActive(false);
-		ScrollingText slow = slowMarquee.AddComponent<ScrollingText>();
-		slow.m_Scroller = text;
-		slow.m_ScrollSpeed = 1f;
-		slow.m_UpdateType = ScrollingText.UpdateType.FixedUpdate;
-		slowMarquee.SetActive(true);
-		PlayerLoop.RunFrames(60);
+		StartMarquee(1f);
 		Assert.Equal(-15f, text.rectTransform.anchoredPosition.x);
 		text.text = string.Empty;
 		PlayerLoop.RunFrames(1);
