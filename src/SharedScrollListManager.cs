@@ -111,9 +111,9 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
             }
             // Reads the spacing before entries are added, so their projected heights use the live
             // layout value.
-            VerticalLayoutGroup component = Singleton<SharedScrollListManager>.Instance.m_ContentHolder.GetComponent<VerticalLayoutGroup>();
-            if (component != null) {
-                Singleton<SharedScrollListManager>.Instance.m_LayoutSpacing = component.spacing;
+            VerticalLayoutGroup layoutGroup = instance.m_ContentHolder.GetComponent<VerticalLayoutGroup>();
+            if (layoutGroup != null) {
+                instance.m_LayoutSpacing = layoutGroup.spacing;
             }
             ScrollToTop();
             I2.Loc.LocUtils.SetTranslatedStringOnUI(instance.m_Title, titleTag, allowPreTranslated, false);
@@ -137,20 +137,20 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
 
     private void SetTitleStyleInternal(TextStyleType styleType) {
         if (m_Title != null) {
-            TextStyleComponent component = m_Title.GetComponent<TextStyleComponent>();
-            if (component != null) {
-                component.SetTextStyle(styleType);
+            TextStyleComponent textStyle = m_Title.GetComponent<TextStyleComponent>();
+            if (textStyle != null) {
+                textStyle.SetTextStyle(styleType);
                 // The event title style gets its own palette; every other style uses the normal
                 // title colour.
                 if (styleType == TextStyleType.EVENT_TITLE) {
-                    PalleteSwapComponent component2 = component.GetComponent<PalleteSwapComponent>();
-                    if (component2 != null) {
-                        component2.SetPaletteType(ColourPaletteType.MONTH_END_WHITE_BUTTON, true);
+                    PalleteSwapComponent palette = textStyle.GetComponent<PalleteSwapComponent>();
+                    if (palette != null) {
+                        palette.SetPaletteType(ColourPaletteType.MONTH_END_WHITE_BUTTON, true);
                     }
                 } else {
-                    PalleteSwapComponent component3 = component.GetComponent<PalleteSwapComponent>();
-                    if (component3 != null) {
-                        component3.SetPaletteType(ColourPaletteType.TITLE_TEXT, true);
+                    PalleteSwapComponent palette = textStyle.GetComponent<PalleteSwapComponent>();
+                    if (palette != null) {
+                        palette.SetPaletteType(ColourPaletteType.TITLE_TEXT, true);
                     }
                 }
             }
@@ -160,11 +160,10 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
     public static void SetNumEntriesCount(int num, int max) {
         SharedScrollListManager instance = Singleton<SharedScrollListManager>.Instance;
         if (instance != null) {
-            List<Pair<string, string>> list = new List<Pair<string, string>>();
-            list.Add(new Pair<string, string>("num", num.ToString()));
-            list.Add(new Pair<string, string>("max", max.ToString()));
-            string termTranslationWithParameters = I2.Loc.LocUtils.GetTermTranslationWithParameters(instance.m_ScrollEntryCountFormat, list, false);
-            I2.Loc.LocUtils.SetTranslatedStringOnUI(instance.m_NumEntriesCount, termTranslationWithParameters, true, false);
+            List<Pair<string, string>> parameters = new List<Pair<string, string>>();
+            parameters.Add(new Pair<string, string>("num", num.ToString()));
+            parameters.Add(new Pair<string, string>("max", max.ToString()));
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(instance.m_NumEntriesCount, I2.Loc.LocUtils.GetTermTranslationWithParameters(instance.m_ScrollEntryCountFormat, parameters, false), true, false);
         }
     }
 
@@ -194,15 +193,15 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
                 instance.AddPadding();
             }
             instance.m_SpawnedObjs.Add(prefab);
-            GameObject gameObject = prefab.Spawn(instance.m_ContentHolder.transform);
-            if (gameObject != null) {
-                gameObject.name = name;
-                LayoutElement component = gameObject.GetComponent<LayoutElement>();
-                if (component != null) {
-                    instance.m_CurrentProjectedHeight += component.minHeight + instance.m_LayoutSpacing;
+            GameObject entry = prefab.Spawn(instance.m_ContentHolder.transform);
+            if (entry != null) {
+                entry.name = name;
+                LayoutElement layoutElement = entry.GetComponent<LayoutElement>();
+                if (layoutElement != null) {
+                    instance.m_CurrentProjectedHeight += layoutElement.minHeight + instance.m_LayoutSpacing;
                 }
                 instance.CheckShouldShowScrollBar();
-                return gameObject;
+                return entry;
             }
         }
         return null;
@@ -213,15 +212,15 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
         if (instance != null && instance.m_ContentHolder != null && instance.m_LineOfTextPrefab != null) {
             instance.AddPadding();
             instance.m_SpawnedObjs.Add(instance.m_LineOfTextPrefab);
-            GameObject gameObject = instance.m_LineOfTextPrefab.Spawn(instance.m_ContentHolder.transform);
-            if (gameObject != null) {
-                LineOfTextEntry component = gameObject.GetComponent<LineOfTextEntry>();
-                if (component != null) {
-                    component.SetText(text);
+            GameObject entry = instance.m_LineOfTextPrefab.Spawn(instance.m_ContentHolder.transform);
+            if (entry != null) {
+                LineOfTextEntry lineOfText = entry.GetComponent<LineOfTextEntry>();
+                if (lineOfText != null) {
+                    lineOfText.SetText(text);
                 }
-                LayoutElement component2 = gameObject.GetComponent<LayoutElement>();
-                if (component2 != null) {
-                    instance.m_CurrentProjectedHeight += component2.minHeight + instance.m_LayoutSpacing;
+                LayoutElement layoutElement = entry.GetComponent<LayoutElement>();
+                if (layoutElement != null) {
+                    instance.m_CurrentProjectedHeight += layoutElement.minHeight + instance.m_LayoutSpacing;
                 }
                 instance.CheckShouldShowScrollBar();
             }
@@ -235,20 +234,20 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
     private void AddPadding() {
         if (m_AddPadding && m_ContentHolder != null && m_PaddingPrefab != null) {
             m_SpawnedObjs.Add(m_PaddingPrefab);
-            GameObject gameObject = m_PaddingPrefab.Spawn(m_ContentHolder.transform);
-            if (gameObject != null) {
-                ListEntryPaddingAnim component = gameObject.GetComponent<ListEntryPaddingAnim>();
-                if (component != null) {
-                    component.StartShrink(m_CurrentPaddingSize);
+            GameObject padding = m_PaddingPrefab.Spawn(m_ContentHolder.transform);
+            if (padding != null) {
+                ListEntryPaddingAnim paddingAnim = padding.GetComponent<ListEntryPaddingAnim>();
+                if (paddingAnim != null) {
+                    paddingAnim.StartShrink(m_CurrentPaddingSize);
                     m_CurrentPaddingSize -= m_PaddingSizeReductionPerEntry;
                     if (m_CurrentPaddingSize <= m_MinPaddingSize) {
                         m_CurrentPaddingSize = m_MinPaddingSize;
                     }
-                    VerticalLayoutGroup component2 = m_ContentHolder.GetComponent<VerticalLayoutGroup>();
-                    if (component2 != null) {
+                    VerticalLayoutGroup layoutGroup = m_ContentHolder.GetComponent<VerticalLayoutGroup>();
+                    if (layoutGroup != null) {
                         // A spacer adds two layout gaps (before and after it) to the projected
                         // height; its shrinking height is not counted.
-                        m_CurrentProjectedHeight += component2.spacing * 2f;
+                        m_CurrentProjectedHeight += layoutGroup.spacing * 2f;
                     }
                 }
             }
@@ -297,28 +296,28 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
             for (int i = 0; i < m_Configs.Length; i++) {
                 if (m_Configs[i] != null && m_Configs[i].m_Config == config) {
                     float aspectAdjustMultiplier = Utils.GetAspectAdjustMultiplier();
-                    Vector2 vector = m_Configs[i].m_RectSize;
+                    Vector2 rectSize = m_Configs[i].m_RectSize;
                     if (m_ScrollRect != null) {
                         m_ScrollRect.anchoredPosition = m_Configs[i].m_RectPos;
                         // Only the width is scaled to the aspect ratio; the height stays fixed.
-                        vector.x *= aspectAdjustMultiplier;
+                        rectSize.x *= aspectAdjustMultiplier;
                         if (config == EScrollRectConfig.MonthEndFinance) {
-                            vector.x += 50f;
+                            rectSize.x += 50f;
                         }
-                        m_ScrollRect.sizeDelta = vector;
+                        m_ScrollRect.sizeDelta = rectSize;
                     }
                     if (m_ScrollBarRect != null) {
-                        float num = m_ScrollBarHorizontalPos;
+                        float scrollBarX = m_ScrollBarHorizontalPos;
                         if (!MathExtensions.AlmostEquals(1f, aspectAdjustMultiplier, 0.01f)) {
                             // Off the base aspect ratio, the bar is placed against the scaled
                             // rect's left edge. For example, width 900 and pos -310 give -(450 +
                             // 10) = -460.
-                            num = 0f - (vector.x / 2f + (320f + num));
+                            scrollBarX = -(rectSize.x / 2f + (320f + scrollBarX));
                         }
                         // The bar height uses the unscaled config height, not the aspect-adjusted
-                        // vector.
+                        // size.
                         m_ScrollBarRect.sizeDelta = new Vector2(m_ScrollBarRect.sizeDelta.x, m_Configs[i].m_RectSize.y + m_Configs[i].m_ScrollBarOffset);
-                        m_ScrollBarRect.anchoredPosition = new Vector2(num, m_Configs[i].m_RectPos.y + m_Configs[i].m_ScrollBarOffset);
+                        m_ScrollBarRect.anchoredPosition = new Vector2(scrollBarX, m_Configs[i].m_RectPos.y + m_Configs[i].m_ScrollBarOffset);
                     }
                     m_CurrentProjectedHeight = 0f;
                     m_CurrentScrollRectHeight = m_Configs[i].m_RectSize.y;
@@ -342,10 +341,10 @@ public class SharedScrollListManager : Singleton<SharedScrollListManager> {
 
     public static void SetButtonsInListInteractable(bool interactable) {
         if (Singleton<SharedScrollListManager>.Instance.m_ContentHolder != null) {
-            Button[] componentsInChildren = Singleton<SharedScrollListManager>.Instance.m_ContentHolder.transform.GetComponentsInChildren<Button>();
-            if (componentsInChildren != null) {
-                for (int i = 0; i < componentsInChildren.Length; i++) {
-                    Button button = componentsInChildren[i];
+            Button[] buttons = Singleton<SharedScrollListManager>.Instance.m_ContentHolder.transform.GetComponentsInChildren<Button>();
+            if (buttons != null) {
+                for (int i = 0; i < buttons.Length; i++) {
+                    Button button = buttons[i];
                     // Writes only when the value differs, to avoid needless state transitions.
                     if (button != null && button.interactable != interactable) {
                         button.interactable = interactable;
