@@ -25,28 +25,28 @@ public class ComparisonSlider {
             if (valuePF == valueOpp) {
                 m_Slider.value = 50f;
             } else {
-                int num = Mathf.Abs(valuePF - valueOpp);
+                int difference = Mathf.Abs(valuePF - valueOpp);
                 // The difference is rounded up to steps of 5 and capped at 9 steps. A difference
                 // of 7 gives 2 steps, so the value is 60 or 40. The bar's range is therefore 5 to
                 // 95.
-                int num2 = num / 5;
-                if (num % 5 != 0) {
-                    num2++;
+                int steps = difference / 5;
+                if (difference % 5 != 0) {
+                    steps++;
                 }
-                num2 = Mathf.Min(num2, 9);
+                steps = Mathf.Min(steps, 9);
                 if (valuePF >= valueOpp) {
-                    m_Slider.value = 50 + num2 * 5;
+                    m_Slider.value = 50 + steps * 5;
                 } else {
-                    m_Slider.value = 50 - num2 * 5;
+                    m_Slider.value = 50 - steps * 5;
                 }
             }
         }
         // A tie counts as favourable and uses the positive fill.
-        ColourPaletteType colour = (valuePF >= valueOpp) ? m_Positive : m_Negative;
+        ColourPaletteType fillColour = (valuePF >= valueOpp) ? m_Positive : m_Negative;
         // The backing always takes the opposite colour of the fill.
-        ColourPaletteType colour2 = (colour != m_Positive) ? m_Positive : m_Negative;
-        SetPalleteColour(m_PalleteFill, colour);
-        SetPalleteColour(m_PalletteBacking, colour2);
+        ColourPaletteType backingColour = (fillColour != m_Positive) ? m_Positive : m_Negative;
+        SetPalleteColour(m_PalleteFill, fillColour);
+        SetPalleteColour(m_PalletteBacking, backingColour);
     }
 
     private void SetPalleteColour(PalleteSwapComponent colComp, ColourPaletteType colour) {

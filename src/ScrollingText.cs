@@ -85,10 +85,10 @@ public class ScrollingText : MonoBehaviour {
                 // In pixel-lock mode the shown offset is rounded to whole units; the position
                 // itself keeps the fractions so slow speeds still move.
                 m_ScrollPosition += m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime;
-                float num = Mathf.Round(m_ScrollPosition);
+                float shownPosition = Mathf.Round(m_ScrollPosition);
                 // The modulo wraps the offset into [0, width) from the design-time x, e.g.
                 // position 530 with width 500 gives start x - 30. Empty text stays at the start.
-                m_TextRect.anchoredPosition = new Vector3(m_StartPos.x - (m_ScrollerWidth > 0f ? num % m_ScrollerWidth : 0f), m_StartPos.y);
+                m_TextRect.anchoredPosition = new Vector3(m_StartPos.x - (m_ScrollerWidth > 0f ? shownPosition % m_ScrollerWidth : 0f), m_StartPos.y);
             } else {
                 m_ScrollPosition += m_ScrollSpeed * m_ScrollAmountPerSpeedUnit * Time.deltaTime;
                 m_TextRect.anchoredPosition = new Vector3(m_StartPos.x - (m_ScrollerWidth > 0f ? m_ScrollPosition % m_ScrollerWidth : 0f), m_StartPos.y);
