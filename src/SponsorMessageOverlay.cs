@@ -40,13 +40,13 @@ public class SponsorMessageOverlay : Singleton<SponsorMessageOverlay> {
         I2.Loc.LocUtils.SetTranslatedStringOnUI(Singleton<SponsorMessageOverlay>.Instance.m_EventTitle, eventName, true, false);
         // Only one pending action is kept; a new show replaces any action that has not run.
         Singleton<SponsorMessageOverlay>.Instance.m_PostAdActionForMessage = postAdAction;
-        Singleton<SponsorMessageOverlay>.Instance.Show(true, "SponsorMessageFight");
+        Singleton<SponsorMessageOverlay>.Instance.Show(true, PREFIGHT);
     }
 
     public static void ShowMonthlySponsorMessage(Action postAdAction) {
         Singleton<SponsorMessageOverlay>.Instance.BlankText();
         Singleton<SponsorMessageOverlay>.Instance.m_PostAdActionForMessage = postAdAction;
-        Singleton<SponsorMessageOverlay>.Instance.Show(false, "SponsorMessageMonthly");
+        Singleton<SponsorMessageOverlay>.Instance.Show(false, MONTH);
     }
 
     private void BlankText() {
@@ -86,14 +86,14 @@ public class SponsorMessageOverlay : Singleton<SponsorMessageOverlay> {
         // Prefight waits for the interstitial callback before hiding. Monthly hides at once and
         // does not wait for the ad.
         if (m_PrefightMessage) {
-            AdMobWrapper.ShowInterstitial(HidePostAdd);
+            AdMobWrapper.ShowInterstitial(HidePostAd);
         } else {
             UnityAdsWrapper.ShowAdForReward(null, null);
-            HidePostAdd();
+            HidePostAd();
         }
     }
 
-    private void HidePostAdd() {
+    private void HidePostAd() {
         SetCanvasEnabled(false);
         // The action is cleared before it runs, so one message triggers it at most once and an
         // action that shows another message keeps that message's action.
@@ -125,7 +125,6 @@ public class SponsorMessageOverlay : Singleton<SponsorMessageOverlay> {
             ScreenFlowManager instance = Singleton<ScreenFlowManager>.Instance;
             if (instance != null) {
                 Vector2 tweenStartMain = instance.m_TweenStartMain;
-                Vector2 showTarget = m_ShowTarget;
                 tweenStartMain.x *= Utils.GetAspectAdjustMultiplier();
                 // The text snaps to the shared start position, scaled horizontally for aspect
                 // ratio, before tweening to m_ShowTarget.
@@ -136,11 +135,10 @@ public class SponsorMessageOverlay : Singleton<SponsorMessageOverlay> {
                     m_CurrentTween.Kill(true);
                     m_CurrentTween = null;
                 }
-                Tweener tweener = DOTween.To(() => tweeningRect.anchoredPosition, delegate (Vector2 curTarg) {
+                m_CurrentTween = DOTween.To(() => tweeningRect.anchoredPosition, delegate (Vector2 curTarg) {
                     tweeningRect.anchoredPosition = curTarg;
-                }, showTarget, m_ShowTweenTime);
-                tweener.SetEase(instance.m_AnimEaseIn);
-                m_CurrentTween = tweener;
+                }, m_ShowTarget, m_ShowTweenTime);
+                m_CurrentTween.SetEase(instance.m_AnimEaseIn);
             }
         }
     }
