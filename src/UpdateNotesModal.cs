@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 
 /// <summary>
 /// Singleton dialog that shows the update notes one TextMesh Pro page at a time, with previous and
@@ -24,7 +23,7 @@ public class UpdateNotesModal : Singleton<UpdateNotesModal> {
 
     public bool Visible {
         get {
-            return (m_Canvas != null) ? m_Canvas.enabled : false;
+            return m_Canvas != null && m_Canvas.enabled;
         }
     }
 
@@ -45,27 +44,26 @@ public class UpdateNotesModal : Singleton<UpdateNotesModal> {
 
     private void RefreshPage() {
         if (m_UpdateText != null) {
-            int num = m_UpdateText.pageToDisplay;
+            int page = m_UpdateText.pageToDisplay;
             // pageCount comes from the last text layout, so it can lag behind text that was set
             // but not yet laid out.
             int pageCount = m_UpdateText.textInfo.pageCount;
             // Both buttons stay hidden when the text fits on one page.
-            Utils.SetObjectActive(m_PreviousPageButton, num > 1 && pageCount > 1);
-            Utils.SetObjectActive(m_NextPageButton, num < pageCount && pageCount > 1);
-            string termTranslationWithParameters = I2.Loc.LocUtils.GetTermTranslationWithParameters("UpdateNotesPageNumberFormat", new List<string> {
-                num.ToString(),
+            Utils.SetObjectActive(m_PreviousPageButton, page > 1 && pageCount > 1);
+            Utils.SetObjectActive(m_NextPageButton, page < pageCount && pageCount > 1);
+            I2.Loc.LocUtils.SetTranslatedStringOnUI(m_PagesIndicator, I2.Loc.LocUtils.GetTermTranslationWithParameters("UpdateNotesPageNumberFormat", new List<string> {
+                page.ToString(),
                 pageCount.ToString()
-            }, false);
-            I2.Loc.LocUtils.SetTranslatedStringOnUI(m_PagesIndicator, termTranslationWithParameters, true, false);
+            }, false), true, false);
         }
     }
 
     public void NextPage() {
         if (m_UpdateText != null) {
-            int num = m_UpdateText.pageToDisplay;
+            int page = m_UpdateText.pageToDisplay;
             int pageCount = m_UpdateText.textInfo.pageCount;
-            if (num < pageCount) {
-                m_UpdateText.pageToDisplay = num + 1;
+            if (page < pageCount) {
+                m_UpdateText.pageToDisplay = page + 1;
             }
         }
         // Refreshes even when the page did not move, so the buttons and indicator catch up with a
@@ -75,9 +73,9 @@ public class UpdateNotesModal : Singleton<UpdateNotesModal> {
 
     public void PrevPage() {
         if (m_UpdateText != null) {
-            int num = m_UpdateText.pageToDisplay;
-            if (num > 1) {
-                m_UpdateText.pageToDisplay = num - 1;
+            int page = m_UpdateText.pageToDisplay;
+            if (page > 1) {
+                m_UpdateText.pageToDisplay = page - 1;
             }
         }
         RefreshPage();
@@ -100,10 +98,9 @@ public class UpdateNotesModal : Singleton<UpdateNotesModal> {
     /// </summary>
     private void DoChangeWeightClassesCheck() {
         if (TutorialManager.Stage == TutorialStage.FINISHED && !PlayerData.SeenWeightClassesChangeQuery && !ModalWindow.Showing) {
-            UnityAction unityAction = delegate () {
+            ModalWindow.ShowQuery("UpdateChangeWeightClassQuery", "No", null, "Yes", delegate () {
                 ScreenFlowManager.Instance.ShowScreen(EScreen.CHANGE_WEIGHTCLASSES);
-            };
-            ModalWindow.ShowQuery("UpdateChangeWeightClassQuery", "No", null, "Yes", unityAction);
+            });
             // The flag is set as soon as the query opens, whichever answer is chosen.
             PlayerData.SeenWeightClassesChangeQuery = true;
         }
