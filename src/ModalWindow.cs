@@ -34,14 +34,14 @@ public class ModalWindow : Singleton<ModalWindow>
 	private class PendingShowMsg
 	{
 		public string		m_Term;
-		public string		m_buttonLabel;
+		public string		m_ButtonLabel;
 		public UnityAction	m_Action;
 		public bool			m_HelpModal;
 
 		public PendingShowMsg(string messageTerm, string buttonLabel, UnityAction action, bool use_help_modal)
 		{
 			m_Term = messageTerm;
-			m_buttonLabel = buttonLabel;
+			m_ButtonLabel = buttonLabel;
 			m_Action = action;
 			m_HelpModal = use_help_modal;
 		}
@@ -150,9 +150,8 @@ public class ModalWindow : Singleton<ModalWindow>
 				m_CurrentTween = null;
 			}
 
-			Tweener showTween = DOTween.To(() => rect.anchoredPosition, curTarg => rect.anchoredPosition = curTarg, endPos, m_ShowTweenTime);
-			showTween.SetEase(instanceRef.m_AnimEaseIn);
-			m_CurrentTween = showTween;
+			m_CurrentTween = DOTween.To(() => rect.anchoredPosition, curTarg => rect.anchoredPosition = curTarg, endPos, m_ShowTweenTime);
+			m_CurrentTween.SetEase(instanceRef.m_AnimEaseIn);
 		}
 	}
 
@@ -372,7 +371,7 @@ public class ModalWindow : Singleton<ModalWindow>
 
 	// ----------------------------------------------------------------------------------------------------
 
-	private void	HidePurchasingPostPurchaseResult(UM_PurchaseResult obj)
+	private void	HidePurchasingPostPurchaseResult(UM_PurchaseResult result)
 	{
 		HidePurchasing();
 	}
@@ -415,7 +414,7 @@ public class ModalWindow : Singleton<ModalWindow>
 			{
 				HidePurchasing();
 
-				ShowMessageInternal(m_PendingMessage.m_Term, m_PendingMessage.m_buttonLabel, m_PendingMessage.m_Action, m_PendingMessage.m_HelpModal);
+				ShowMessageInternal(m_PendingMessage.m_Term, m_PendingMessage.m_ButtonLabel, m_PendingMessage.m_Action, m_PendingMessage.m_HelpModal);
 				// Cleared after showing so Showing stays true across the hand-over from pending to
 				// visible.
 				m_PendingMessage = null;
@@ -425,7 +424,7 @@ public class ModalWindow : Singleton<ModalWindow>
 			{
 				HidePurchasing();
 
-				ShowQueryInternal(m_PendingQuery.m_Term, m_PendingQuery.m_buttonLabel, m_PendingQuery.m_Action, m_PendingQuery.m_RightButtonLabel, m_PendingQuery.m_RightAction);
+				ShowQueryInternal(m_PendingQuery.m_Term, m_PendingQuery.m_ButtonLabel, m_PendingQuery.m_Action, m_PendingQuery.m_RightButtonLabel, m_PendingQuery.m_RightAction);
 				m_PendingQuery = null;
 			}
 		}
