@@ -343,18 +343,18 @@ public class InvestmentScreen : ScreenBaseComponent
 		SocialButton socialBut = GetSocialButton(ESocial.FB);
 		if(socialBut != null)
 		{
-			// "liked" is true when the pref is not yet set. An enabled button means the reward can
-			// still be claimed.
-			bool liked = (PlayerPrefs.GetInt(m_FBLikedPref, 0) == 0);
-			socialBut.SetEnabled(liked, cash);
+			// The reward can still be claimed while the pref is not yet set; an enabled button means
+			// it can.
+			bool canClaim = (PlayerPrefs.GetInt(m_FBLikedPref, 0) == 0);
+			socialBut.SetEnabled(canClaim, cash);
 		}
 
 		// Twitter...
 		socialBut = GetSocialButton(ESocial.Twitter);
 		if(socialBut != null)
 		{
-			bool liked = (PlayerPrefs.GetInt(m_TwitterFollowedPref, 0) == 0);
-			socialBut.SetEnabled(liked, cash);
+			bool canClaim = (PlayerPrefs.GetInt(m_TwitterFollowedPref, 0) == 0);
+			socialBut.SetEnabled(canClaim, cash);
 		}
 
 		// Video Ad...

@@ -224,11 +224,11 @@ public class MainScreen : ScreenBaseComponent
 	/// shows the sponsor video before advancing. A null result only unsubscribes and leaves the
 	/// month unadvanced.
 	/// </summary>
-	void AdvanceAfterPurchaseAction(UM_PurchaseResult obj)
+	void AdvanceAfterPurchaseAction(UM_PurchaseResult result)
 	{
-		if(obj != null)
+		if(result != null)
 		{
-			if (obj.isSuccess)
+			if (result.isSuccess)
 			{
 				AdvanceMonthAfterUpgrade();
 			}
@@ -633,7 +633,7 @@ public class MainScreen : ScreenBaseComponent
 	void DoEasyModeCheck()
 	{
 		// Wins count at half weight, so the nudge needs losses of at least half the wins and at
-		// least MIN_LOSSES: 20 wins and 8 losses qualifies (8 >= 10 fails, so no), while 16 wins
+		// least MIN_LOSSES: 20 wins and 8 losses does not qualify (8 >= 10 fails), while 16 wins
 		// and 8 losses does.
 		int wins = PlayerData.TeamRecord.Record.Wins / 2;
 		int losses = PlayerData.TeamRecord.Record.Losses;

@@ -111,14 +111,10 @@ public class MonthEndMainScreen : ScreenBaseComponent
 		var inlist = PlayerData.MonthlyIncome;
 		for (int i = 0; i < inlist.Count; ++i)
 		{
-			var incomeInfo = inlist[i];
-			flatIn += incomeInfo.m_Cost;
+			flatIn += inlist[i].m_Cost;
 		}
 
-		int showMoney = PlayerData.MonthlyCorporateSponsorship;
-		int showPT = PlayerData.MonthlyGymTrainingIncome;
-
-		flatIn += showMoney + showPT;
+		flatIn += PlayerData.MonthlyCorporateSponsorship + PlayerData.MonthlyGymTrainingIncome;
 
 		// The badge shows only when income is strictly below costs; breaking even does not show
 		// it.

@@ -667,7 +667,7 @@ public class ScreenFlowManager : Singleton<ScreenFlowManager>
 		if (info != null)
 		{
 			// this will be checked on each screen update in the main screen
-			bool hasLeagueOffers = true;
+			bool onlyLocalLeague = true;
 
 			if(TutorialManager.Stage >= TutorialStage.SponsorFighter_Negotiation)
 			{
@@ -681,14 +681,14 @@ public class ScreenFlowManager : Singleton<ScreenFlowManager>
 						{
 							// One non-local league willing to offer is enough to open the offers
 							// list.
-							hasLeagueOffers = false;
+							onlyLocalLeague = false;
 							break;
 						}
 					}
 				}
 			}
 
-			if(!hasLeagueOffers)
+			if(!onlyLocalLeague)
 			{
 				ScreenBaseComponent screenBase = FindScreenBaseForScreen(EScreen.LEAGUE_CONTRACT);
 				if (screenBase != null)
