@@ -169,7 +169,7 @@ public class InjuryScreen : ScreenBaseComponent
 	// Return the happiness hit for the selected treatment
 	private float GetCurrentTreatmentEffects(out int monthsOff, out int cost)
 	{
-		float chances = 0.0f;
+		float happinessHit = 0.0f;
 		monthsOff = m_NumMonthsOff;
 		cost = 0;
 
@@ -180,7 +180,7 @@ public class InjuryScreen : ScreenBaseComponent
 			switch (option)
 			{
 				case 0:
-					chances = injuryBand.HappinessHit;
+					happinessHit = injuryBand.HappinessHit;
 				break;
 				case 1:
 				case 2:
@@ -190,7 +190,7 @@ public class InjuryScreen : ScreenBaseComponent
 					// hit, full time off and zero cost.
 					if(reducedBand != null)
 					{
-						chances = reducedBand.HappinessHit / (float)option;
+						happinessHit = reducedBand.HappinessHit / option;
 						monthsOff = m_ReducedMonthsOff;
 						cost = injuryBand.CostToReduce * option;
 					}
@@ -200,7 +200,7 @@ public class InjuryScreen : ScreenBaseComponent
 		}
 
 		// Return the effects...
-		return chances;
+		return happinessHit;
 	}
 
 	//--------------------------------------------------------------------------

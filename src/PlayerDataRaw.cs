@@ -324,8 +324,8 @@ public class PlayerDataRaw{
 		int warning_months_to_end_of_year = BalanceDatabase.GetMiscBalanceInt(309207580, 1);
 		// Months left in the year, e.g. month 11 gives 1; a warning setting of 1 then covers
 		// November and December.
-		int current_month = 12 - Month;
-		if (warning_months_to_end_of_year >= current_month)
+		int months_to_end_of_year = 12 - Month;
+		if (warning_months_to_end_of_year >= months_to_end_of_year)
 		{
 			// All bouts arranged for this year
 			// Check bank balance again, if bookings are taken off
@@ -1132,7 +1132,7 @@ public class PlayerDataRaw{
 		bw.Write(m_ViewedScreenTutorialHashes.Count);
 		for(int i = 0; i < m_ViewedScreenTutorialHashes.Count; ++i)
 		{
-			bw.Write((int)m_ViewedScreenTutorialHashes[i]);
+			bw.Write(m_ViewedScreenTutorialHashes[i]);
 		}
 
 		bw.Write(m_EasyMode);

@@ -254,7 +254,7 @@ public class PlayerFighterInfo
 	public void SetLeague( int league, int num_fights, int undercardPay, int mainCardPay, int mainEventPay, List< int> perks)
 	{
 		bool moveLeague = false;
-		float oldHappiness = 0.0f;
+		float happinessDelta = 0.0f;
 		if( league != m_CurrentLeague)
 		{
 			// A rank of 0 in the current league means this fighter holds the belt. The check must
@@ -287,18 +287,18 @@ public class PlayerFighterInfo
 				if( newTier > currentTier)
 				{
 					// moving up in a 'lower' league will give a happiness boost
-					oldHappiness = BalanceDatabase.GetMiscBalanceFloat( "LeagueUpHappinessDelta", 0.5f);
+					happinessDelta = BalanceDatabase.GetMiscBalanceFloat( "LeagueUpHappinessDelta", 0.5f);
 				}
 				else if( newTier < currentTier)
 				{
 					// moving down in a 'higher' league will give a happiness penalty
-					oldHappiness = BalanceDatabase.GetMiscBalanceFloat( "LeagueDownHappinessDelta", -0.5f);
+					happinessDelta = BalanceDatabase.GetMiscBalanceFloat( "LeagueDownHappinessDelta", -0.5f);
 				}
 
 				PlayerData.EventManager.CheckForFighterContractHappinessDilemma( this);
 			}
 
-			ModifyHappiness( oldHappiness);
+			ModifyHappiness( happinessDelta);
 		}
 
 		// The league changes only after the move, report and tier logic above, which all read the
@@ -321,8 +321,8 @@ public class PlayerFighterInfo
 		// No announcement tweets are sent when the move is into the local league.
 		if( moveLeague && m_CurrentLeague != BalanceDatabase.GetLocalLeagueID())
 		{
-			string semanticString = MathExtensions.AlmostEquals( 0.0f, oldHappiness, float.Epsilon) ? String.Empty : TweetHelpers.GetFormattedTweetEffect( TweetHelpers.EffectType.TweetEffectFighterHappiness, oldHappiness);
-			TweetHelpers.FighterTweet( "FighterTweetNewLeague", this, semanticString, oldHappiness >= 0);
+			string semanticString = MathExtensions.AlmostEquals( 0.0f, happinessDelta, float.Epsilon) ? String.Empty : TweetHelpers.GetFormattedTweetEffect( TweetHelpers.EffectType.TweetEffectFighterHappiness, happinessDelta);
+			TweetHelpers.FighterTweet( "FighterTweetNewLeague", this, semanticString, happinessDelta >= 0);
 			TweetHelpers.MediaTweetsFromRandomOutlets( "QuotePromotionNewLeague", this);
 		}
 
@@ -557,7 +557,7 @@ public class PlayerFighterInfo
 			}
 
 			// The ratio is not clamped, so it can pass 1 once the target is exceeded.
-			return (float)currentVal / (float)m_CareerGoal.Target1;
+			return (float)currentVal / m_CareerGoal.Target1;
 		}
 
 		return 0.0f;
