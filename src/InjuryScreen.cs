@@ -416,11 +416,11 @@ public class InjuryScreen : ScreenBaseComponent
 
 			// Update the text...
 			UpdateReducedTime();
-			int tempOut = 0;
+			int monthsOff = 0;
 			int cost = 0;
 			// Reads the cost and time for the option just selected, for use in the message
 			// parameters.
-			GetCurrentTreatmentEffects(out tempOut, out cost);
+			GetCurrentTreatmentEffects(out monthsOff, out cost);
 
 			// Message...
 			List<string>  untranslatedParameters = new List<string>();
@@ -429,7 +429,7 @@ public class InjuryScreen : ScreenBaseComponent
 			untranslatedParameters.Add(BalanceDatabase.GetLeagueNameTranslated(m_Agreement.LeagueID));
 			untranslatedParameters.Add(I2.Loc.LocUtils.GetCostString(cost));
 			untranslatedParameters.Add(m_Fighter.Fighter.Surname);
-			untranslatedParameters.Add(I2.Loc.LocUtils.ConvertMonthsToMonthsAndYears(tempOut));
+			untranslatedParameters.Add(I2.Loc.LocUtils.ConvertMonthsToMonthsAndYears(monthsOff));
 			string message = I2.Loc.LocUtils.GetTermTranslationWithUntranslatedParameters(m_PerkLeagueMedicalCost, untranslatedParameters, m_Fighter.IsFemaleFighter());
 
 			// Confirming goes straight to ProgressToNextScreen. The player cannot change the

@@ -738,10 +738,10 @@ public class PlayerDataRaw{
 	{
 		if (playerFighter != null)
 		{
-			int local_league_id = playerFighter.CurrentLeague;
-			if (local_league_id == BalanceDatabase.GetLocalLeagueID())
+			int league_id = playerFighter.CurrentLeague;
+			if (league_id == BalanceDatabase.GetLocalLeagueID())
 			{
-				FightLeague local_league = BalanceDatabase.FightLeagues.GetLeague(local_league_id);
+				FightLeague local_league = BalanceDatabase.FightLeagues.GetLeague(league_id);
 				if (local_league != null)
 				{
 					List<FightOffer> local_offers = new List<FightOffer>();
@@ -759,9 +759,9 @@ public class PlayerDataRaw{
 					{
 						for (int i = 0; i < num_fights; ++i)
 						{
-							int add_months = 0;
+							int month = 0;
 							int year = 0;
-							Date.AddMonths(m_Month, m_Year, local_league.GetMonthsToNextFight(), ref add_months, ref year);
+							Date.AddMonths(m_Month, m_Year, local_league.GetMonthsToNextFight(), ref month, ref year);
 							// About 30% of offers are main events, downgraded to main card when a
 							// main event is already booked for that month and year.
 							ECardPlacement card_position = (UnityEngine.Random.value > 0.7f) ? ECardPlacement.MainEvent : ECardPlacement.MainCard;
@@ -769,13 +769,13 @@ public class PlayerDataRaw{
 							{
 								for (int b = 0; b < m_BookedFights.Count; ++b)
 								{
-									if (m_BookedFights[b].CardPlacement == ECardPlacement.MainEvent && m_BookedFights[b].DateYear == year && m_BookedFights[b].DateMonth == add_months)
+									if (m_BookedFights[b].CardPlacement == ECardPlacement.MainEvent && m_BookedFights[b].DateYear == year && m_BookedFights[b].DateMonth == month)
 									{
 										card_position = ECardPlacement.MainCard;
 									}
 								}
 							}
-							local_offers.Add(new FightOffer(add_months, year, card_position, ref m_GymLocation, m_GymRegion));
+							local_offers.Add(new FightOffer(month, year, card_position, ref m_GymLocation, m_GymRegion));
 						}
 					}
 					
@@ -785,7 +785,7 @@ public class PlayerDataRaw{
 			}
 			else
 			{
-				int index = GetIndexForLeague(local_league_id);
+				int index = GetIndexForLeague(league_id);
 				if (index >= 0 && index < m_Leagues.Length)
 				{
 					League fight_league = m_Leagues[index];
